@@ -1,0 +1,10 @@
+using JLib.MathJ;
+using JLib.JTools;
+
+namespace JLib.JChart
+{
+    /// <summary>
+    /// Marker shapes for plotted points; members keep default values 0, 1, 2.
+    /// </summary>
+    public enum pointStyle { circle, square, triangleUp }
+}
