@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using JLib;
-using JChart;
+using JLib.JChart;
 
 namespace fsViewer
 {

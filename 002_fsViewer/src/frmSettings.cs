@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Linq;
 
 using JCtrl;
-using JChart;
+using JLib.JChart;
 using JLib;
 
 namespace fsViewer

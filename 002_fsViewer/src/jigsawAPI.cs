@@ -228,7 +228,7 @@ namespace fsViewer
             }
         }
 
-        public int runJigsaw(string outFN, List<Tuple<double, double>> bndCoor, List<List<Tuple<double, double>>> islandCoor, double[,] elemSizeFun)
+        public int runJigsaw(string outFN, List<Tuple<double, double>> bndCoor, List<List<Tuple<double, double>>> islandCoor, double[,] elemSizeFun = null)
         {
             // Must run first: it creates workFldr, adds the trailing backslash and sets all file
             // names used below.

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 using JLib;
-using fsResultFileWrapper;
+using fsWrapper;
 
 namespace fsViewer
 {

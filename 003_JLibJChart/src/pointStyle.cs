@@ -1,5 +1,4 @@
-using JLib.MathJ;
-using JLib.JTools;
+using JLib;
 
 namespace JLib.JChart
 {

@@ -188,7 +188,7 @@ namespace fsWrapper
     /// Holds a native model-info pointer that nothing in this class sets or frees; Dispose releases
     /// nothing.
     /// </summary>
-    public class fsModelInfoWrapper : IDisposable
+    public partial class fsModelInfoWrapper : IDisposable
     {
         public fsMesh2DWrapper mesh2d = null;
 
@@ -233,7 +233,7 @@ namespace fsWrapper
             GC.KeepAlive(this);
         }
     }
-    public class miscWrapper
+    public partial class miscWrapper
     {
     }
     public partial class fsResultFileWrapper : IDisposable
