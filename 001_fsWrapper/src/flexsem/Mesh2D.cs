@@ -341,23 +341,19 @@ namespace flexsem
         }
 
         /// <summary>
-        /// Draws the movable nodes within distance r of node n (all when r &lt; 0) towards it:
-        /// each moves f * (1 - d / R)^p of its distance d, R being r or, without a limit, the
-        /// largest distance. Gives the number of nodes moved.
+        /// Draws the movable nodes within distance r of node n towards it, each by
+        /// f * (1 - d / r)^p of its distance d; with r &lt; 0 (no limit) every movable node moves
+        /// by f of its distance. Gives the number of nodes moved.
         /// </summary>
         public int drawNodesTowardNode(int n, double r, double p, double f, bool triOnly)
         {
             if (n < 0 || n >= non) return -1;
-            var ne = nodeElems();
-            var nodes = movable(ne, triOnly).Where(k => k != n).ToList();
-            Func<int, double> dist = k => Math.Sqrt(Math.Pow(X[k] - X[n], 2) + Math.Pow(Y[k] - Y[n], 2));
-            double R = r > 0 ? r : nodes.Select(dist).DefaultIfEmpty(0).Max();
             int moved = 0;
-            foreach (int k in nodes)
+            foreach (int k in movable(nodeElems(), triOnly).Where(k => k != n).ToList())
             {
-                double d = dist(k);
-                if (R <= 0 || d >= R) continue;
-                double w = f * Math.Pow(1 - d / R, p);
+                double d = Math.Sqrt(dist2(k, n));
+                if (r >= 0 && d >= r) continue;
+                double w = r < 0 ? f : f * Math.Pow(1 - d / r, p);
                 X[k] += w * (X[n] - X[k]); Y[k] += w * (Y[n] - Y[k]);
                 moved++;
             }

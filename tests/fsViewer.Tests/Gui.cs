@@ -1,0 +1,59 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace fsViewer.Tests
+{
+    /// <summary>
+    /// Drives the forms as a user would: private handlers and fields through reflection, and
+    /// modal message boxes answered by a timer.
+    /// </summary>
+    static class Gui
+    {
+        const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        public static T Get<T>(object o, string name)
+        {
+            FieldInfo f = o.GetType().GetField(name, all);
+            return (T)(f != null ? f.GetValue(o) : o.GetType().GetProperty(name, all).GetValue(o));
+        }
+
+        public static void Set(object o, string name, object v) { o.GetType().GetField(name, all).SetValue(o, v); }
+
+        public static object Call(object o, string name, params object[] args)
+        {
+            return o.GetType().GetMethods(all).Single(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o, args);
+        }
+
+        /// <summary>
+        /// Runs action, answering every modal dialog it opens with result.
+        /// </summary>
+        public static void Answering(DialogResult result, Action action)
+        {
+            var t = new System.Windows.Forms.Timer { Interval = 200 };
+            t.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    f.DialogResult = result;
+            };
+            t.Start();
+            try { action(); }
+            finally { t.Stop(); t.Dispose(); }
+        }
+
+        public static frmMain Main(string file = "")
+        {
+            var f = new frmMain { initFile = file };
+            f.Show();
+            Application.DoEvents();
+            return f;
+        }
+
+        public static void Pump(int ms = 100)
+        {
+            for (int i = 0; i < ms / 10; i++) { Application.DoEvents(); Thread.Sleep(10); }
+        }
+    }
+}
