@@ -203,6 +203,7 @@ namespace fsViewer
             resetTmp();
             selNodes = new List<int>();
             selElems = new List<int>();
+            curNode = curElem = curVoronoi = -1;
             ems = new editMeshSection(m_pp);
 
             // Zeroing the stored extent makes the next draw recompute plotNodes and plotElems.

@@ -1,0 +1,174 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace fsViewer.Tests
+{
+    public class MeshViewerTests
+    {
+        static bool hasColour(Image img, Color c)
+        {
+            var b = (Bitmap)img;
+            for (int x = 0; x < b.Width; x++)
+                for (int y = 0; y < b.Height; y++)
+                    if (b.GetPixel(x, y).ToArgb() == c.ToArgb()) return true;
+            return false;
+        }
+
+        [Fact]
+        public void OpenAMeshAndPlotItWithItsNumbersAndLookups()
+        {
+            using (var v = new Viewer(Fixtures.Mesh()))
+            {
+                Assert.Equal("Orthogonal", v.Ctl<Label>("lblFileInfo").Text);
+                Assert.Equal(new object[] { plotTypeEnum.meshplot, plotTypeEnum.meshedit, plotTypeEnum.bathy }, v.Ctl<ComboBox>("cmbPlotType").Items.Cast<object>());
+                v.Plot(plotTypeEnum.meshplot);
+                Assert.True(hasColour(v.Image, Color.Red));    // the open boundary
+                foreach (string c in new[] { "chbmesh_nodeno", "chbmesh_vfno", "chbmesh_bndno", "chbmesh_voronoi", "chbEditMeshAddAngles" })
+                    v.Ctl<CheckBox>(c).Checked = true;
+                v.Ctl<ComboBox>("cmbMesh_find").SelectedIndex = 1;
+                v.Ctl<TextBox>("txtMesh_find").Text = "4";
+                v.Do("btnMesh_find_Click");
+                v.NoError();
+                Assert.Equal(4, Gui.Get<int>(v.F, "hlN"));
+                // the element under the mouse
+                var m = v.Rf.mInfo.mesh2d;
+                for (int e = 0; e < m.noe; e++)
+                {
+                    Point p = v.Px(m.exCoor[e], m.eyCoor[e]);
+                    Assert.Equal(e, v.F.sets.pp.pixelCoor2elemID(p.X, p.Y));
+                }
+                // the station list names the element of a clicked point
+                v.Do("btnPtTool_Click");
+                v.Click(1.6, 0.2);
+                Assert.Equal("Elem 2", v.Ctl<Label>("lblpt_info").Text);
+            }
+        }
+
+        [Fact]
+        public void MeshEditSelectsDeletesAddsAndSaves()
+        {
+            string file = Viewer.Copy("edit.mesh");
+            using (var v = new Viewer(file))
+            {
+                v.Plot(plotTypeEnum.meshedit);
+                var mode = v.Ctl<ComboBox>("cmbEditMesh_mode");
+                var m = v.Rf.mInfo.mesh2d;
+                // B fills in the nodes between the last two selected
+                v.Click(0, 0);
+                v.Click(2, 0);
+                v.Key(Keys.B);
+                Assert.Equal(new[] { 0, 1, 2 }, v.Selected().OrderBy(n => n));
+                // P selects what lies in the polygon of the selection; Ctrl+P leaves out land
+                v.Do("btnEditMesh_clearSel_Click");
+                foreach (var p in new[] { new[] { -0.1, -0.1 }, new[] { 2.1, -0.1 }, new[] { 2.1, 2.1 }, new[] { -0.1, 2.1 } })
+                    m.editAddNode(p[0], p[1]);
+                foreach (int n in new[] { 9, 10, 11, 12 }) { Gui.Call(v.F.editm, "addNode", n); }
+                v.F.editm.keyDown(Keys.P, Keys.Control);
+                Assert.Equal(new[] { 4, 5, 8 }, v.Selected().Skip(4).OrderBy(n => n));
+                Assert.Equal(8, v.Selected("selElems").Count);
+                // copy and paste the selection
+                string copy = v.F.editm.sel2str();
+                v.F.editm.addNodesAndElemsFromStr(copy);
+                Assert.Equal(16, m.noe);
+                Assert.Equal(13 + 13, m.non);
+                v.Do("btnEditMesh_Cancel_Click", DialogResult.No);
+                m = v.Rf.mInfo.mesh2d;
+                Assert.Equal(9, m.non);
+                v.Do("btnEditMesh_clearSel_Click");
+                // delete a node with its elements, then an element
+                v.Click(1, 1);
+                v.Key(Keys.Delete);
+                Assert.Equal(2, m.noe);
+                v.Click(1.667, 0.333);
+                v.Key(Keys.Delete);
+                Assert.Equal(1, m.noe);
+                // add a node, then an element of three selected nodes (E)
+                mode.SelectedIndex = 1;
+                v.Click(1, 1);
+                Assert.Equal(9, m.non);
+                mode.SelectedIndex = 2;
+                v.Click(0, 0); v.Click(1, 0); v.Click(1, 1);
+                v.Key(Keys.E);
+                Assert.Equal(2, m.noe);
+                v.Do("btnEditMesh_save_Click", DialogResult.Yes);
+            }
+            fsWrapper.fsMesh2DWrapper back = WrapperTests.Open(file).mInfo.mesh2d;
+            Assert.Equal(9, back.non);
+            Assert.Equal(new[] { 3, 6, 5, 0, 1, 8 }, back.en);
+        }
+
+        [Fact]
+        public void MeshEditMovesToolsAndSquareSection()
+        {
+            using (var v = new Viewer(Viewer.Copy("tools.mesh")))
+            {
+                v.Plot(plotTypeEnum.meshedit);
+                var mode = v.Ctl<ComboBox>("cmbEditMesh_mode");
+                var m = v.Rf.mInfo.mesh2d;
+                mode.SelectedIndex = 3;
+                v.Drag(1, 1, 1.2, 1.1);
+                Assert.Equal(1.2, m.nxCoor[4], 1);
+                Assert.Equal(1.1, m.nyCoor[4], 1);
+                mode.SelectedIndex = 7 > mode.Items.Count - 1 ? mode.Items.Count - 1 : 7;
+                v.F.editm.mode = 7;
+                double vx = m.eVoronoiX[2], vy = m.eVoronoiY[2];
+                v.Drag(vx, vy, vx + 0.1, vy - 0.1);
+                Assert.Contains(m.eVoronoiX, x => Math.Abs(x - vx - 0.1) < 0.02);
+                Assert.False(m.isOrthogonal);
+                // tools: centre the inner node again, then empty the mesh of its inner nodes
+                mode.SelectedIndex = 5;
+                var tools = v.Ctl<ComboBox>("cmbEditMeshTools");
+                tools.SelectedIndex = 0;
+                v.Ctl<TextBox>("txtEditMeshArgs").Text = "-i3";
+                v.Do("EditMeshToolsGo_Click");
+                Assert.Equal(1.0, m.nxCoor[4], 6);
+                tools.SelectedIndex = 1;
+                v.Do("EditMeshToolsGo_Click");
+                Assert.Equal(8, m.noe);   // no inner node has four triangles
+                tools.SelectedIndex = 4;
+                v.Do("EditMeshToolsGo_Click");
+                Assert.Equal(0, m.noe);
+                Assert.Equal(8, m.non);
+                // a square section along clicked points
+                mode.SelectedIndex = 6;
+                v.Click(3, 0);
+                v.Click(5, 0);
+                v.Ctl<TextBox>("txtEditMeshSectionNLength").Text = "4";
+                v.Ctl<TextBox>("txtEditMeshSectionNWidth").Text = "2";
+                v.Ctl<TextBox>("txtEditMeshSectionSWidth").Text = "1";
+                v.Do("btnEditMeshSectionGo_Click");
+                Assert.Equal(8, m.noe);
+                Assert.Equal(5.0, m.nxCoor.Max(), 1);
+            }
+        }
+
+        [Fact]
+        public void BathyEditClickSaveLoadAndMinimum()
+        {
+            string file = Viewer.Copy("depth.mesh");
+            using (var v = new Viewer(file))
+            {
+                v.Plot(plotTypeEnum.bathy);
+                var bathy = v.Ctl<JCtrl.JFileCmb>("jfc_bathy");
+                Assert.Equal(Path.ChangeExtension(file, "bathy"), bathy._fileName);
+                v.Ctl<TextBox>("txtBathy_curVal").Text = "7.5";
+                v.Click(1.6, 0.2);
+                Assert.Equal(7.5, Gui.Get<double[]>(v.F, "elemBathy")[2]);
+                v.Do("btnBathy_save_Click", DialogResult.Yes);
+                Assert.Equal(8, File.ReadAllLines(bathy._fileName).Length);
+                v.Ctl<TextBox>("txtBathy_curVal").Text = "2";
+                v.Do("Btn_Bathy_SetMinVal_Click");
+                Assert.Equal(new[] { 2.0, 2, 7.5, 2, 2, 2, 2, 2 }, Gui.Get<double[]>(v.F, "elemBathy"));
+                v.Do("btnBathy_cancel_Click");
+                Assert.Equal(7.5, Gui.Get<double[]>(v.F, "elemBathy")[2]);
+                Assert.Equal(0.0, Gui.Get<double[]>(v.F, "elemBathy")[0]);
+                v.Do("btnDumpAsCSV_Click");
+                Assert.Equal("0,0,7.5,0,0,0,0,0", v.Bot);
+            }
+        }
+    }
+}
