@@ -1210,6 +1210,7 @@ namespace fsViewer{
             txtSecZFrom.Text = this.txtPAZFrom.Text;
             txtSecZTo.Text = this.txtPAZTo.Text;
 
+            sets.pp.resetZoom(); // the section gets axes of its own, not the area plot's zoom
             pbxPlot.Image = sets.pp.sectionPlotFromPixelCoor(cmbItem.SelectedIndex,
                                                              jdnPATimestep._Index,
                                                              clickedPts,
