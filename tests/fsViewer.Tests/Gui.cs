@@ -43,12 +43,36 @@ namespace fsViewer.Tests
             finally { t.Stop(); t.Dispose(); }
         }
 
+        /// <summary>
+        /// Runs open, which shows a modal T; act drives that form once it is up.
+        /// </summary>
+        public static void WithModal<T>(Action open, Action<T> act) where T : Form
+        {
+            var t = new System.Windows.Forms.Timer { Interval = 200 };
+            t.Tick += (s, e) =>
+            {
+                T f = Application.OpenForms.OfType<T>().FirstOrDefault();
+                if (f == null || !f.Visible) return;
+                t.Stop();
+                Answering(DialogResult.OK, () => act(f));
+                if (f.Visible) f.Close();
+            };
+            t.Start();
+            try { open(); }
+            finally { t.Stop(); t.Dispose(); }
+        }
+
         public static frmMain Main(string file = "")
         {
             var f = new frmMain { initFile = file };
             f.Show();
             Application.DoEvents();
             return f;
+        }
+
+        public static void Close(Form f, DialogResult answer = DialogResult.No)
+        {
+            Answering(answer, () => { f.Close(); Pump(); });
         }
 
         public static void Pump(int ms = 100)

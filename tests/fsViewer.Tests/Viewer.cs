@@ -20,7 +20,7 @@ namespace fsViewer.Tests
             Gui.Answering(DialogResult.OK, () => F.openFile(file));
         }
 
-        public void Dispose() { Gui.Answering(DialogResult.No, () => F.Close()); F.Dispose(); }
+        public void Dispose() { Gui.Close(F); F.Dispose(); }
 
         public T Ctl<T>(string name) { return Gui.Get<T>(F, name); }
         public string Bot { get { return Ctl<TextBox>("txtBot").Text; } }
