@@ -61,9 +61,9 @@ namespace fsViewer
         private void setFN()
         {
             Directory.CreateDirectory(workFldr);
-            if (!workFldr.EndsWith("\\"))
+            if (!workFldr.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
-                workFldr += "\\";
+                workFldr += Path.DirectorySeparatorChar;
             }
             jigFN_OPT  = workFldr + fileFront + "OPT.jig";
             jigFN_GEOM = workFldr + fileFront + "GEOM.msh";
@@ -230,7 +230,7 @@ namespace fsViewer
 
         public int runJigsaw(string outFN, List<Tuple<double, double>> bndCoor, List<List<Tuple<double, double>>> islandCoor, double[,] elemSizeFun = null)
         {
-            // Must run first: it creates workFldr, adds the trailing backslash and sets all file
+            // Must run first: it creates workFldr, adds the trailing separator and sets all file
             // names used below.
             setFN();
             char tabSep = ';';

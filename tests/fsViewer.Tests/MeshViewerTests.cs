@@ -170,5 +170,76 @@ namespace fsViewer.Tests
                 Assert.Equal("0,0,7.5,0,0,0,0,0", v.Bot);
             }
         }
+    
+        [Fact]
+        public void TriangulateALandPolygonWithTheMesher()
+        {
+            using (var v = new Viewer(Viewer.Copy("tria.mesh")))
+            {
+                v.Plot(plotTypeEnum.meshedit);
+                var m = v.Rf.mInfo.mesh2d;
+                v.Ctl<ComboBox>("cmbEditMesh_mode").SelectedIndex = 5;
+                v.Ctl<ComboBox>("cmbEditMeshTools").SelectedIndex = 4;
+                v.Do("EditMeshToolsGo_Click");
+                Assert.Equal(0, m.noe);
+                v.Ctl<ComboBox>("cmbEditMesh_mode").SelectedIndex = 4;
+                foreach (int n in new[] { 0, 1, 2, 4, 7, 6, 5, 3 })
+                    v.Click(m.nxCoor[n], m.nyCoor[n]);
+                v.Do("btnEditMeshTria_addLand_Click");
+                Assert.Equal(new object[] { "Land" }, v.Ctl<ComboBox>("cmbEditMeshTria").Items.Cast<object>());
+                v.Ctl<TextBox>("txtEditMeshTriaOpt").Text = "MESH_DIMS=2";
+                v.Do("btnEditMeshTria_Click");
+                Assert.Equal("", v.Bot.Trim());
+                Assert.Equal(8, m.non);
+                Assert.Equal(6, m.noe);
+                Assert.Equal(4.0, Enumerable.Range(0, 6).Sum(e => area(m, e)), 9);
+            }
+        }
+
+        static double area(fsWrapper.fsMesh2DWrapper m, int e)
+        {
+            int a = m.en[3 * e], b = m.en[3 * e + 1], c = m.en[3 * e + 2];
+            return ((m.nxCoor[b] - m.nxCoor[a]) * (m.nyCoor[c] - m.nyCoor[a]) - (m.nyCoor[b] - m.nyCoor[a]) * (m.nxCoor[c] - m.nxCoor[a])) / 2;
+        }
+
+        [Fact]
+        public void CoastlinesOnTheInterpolatedPlotAndInMeshEdit()
+        {
+            string shp = JChartTestsCoast();
+            using (var v = new Viewer(Fixtures.Result()))
+            {
+                v.F.sets.pp.JC.coastlineFile = shp;
+                v.Plot(plotTypeEnum.areaplotIntp);
+                Assert.True(count(v.Image, Color.FromArgb(180, 215, 158)) > 1000);
+            }
+            using (var v = new Viewer(Fixtures.Mesh()))
+            {
+                v.F.sets.pp.JC.coastlineFile = shp;
+                v.Plot(plotTypeEnum.meshedit);
+                Assert.Equal(0, count(v.Image, Color.FromArgb(180, 215, 158)));
+                v.Ctl<CheckBox>("chbEditMeshAddCoast").Checked = true;
+                Assert.True(count(v.Image, Color.FromArgb(180, 215, 158)) > 1000);
+            }
+        }
+
+        static string JChartTestsCoast()
+        {
+            string shp = Path.Combine(Fixtures.Dir, "land.shp");
+            var land = new NetTopologySuite.Geometries.Polygon(new NetTopologySuite.Geometries.LinearRing(new[] {
+                new NetTopologySuite.Geometries.Coordinate(0, 0), new NetTopologySuite.Geometries.Coordinate(1, 0),
+                new NetTopologySuite.Geometries.Coordinate(1, 1), new NetTopologySuite.Geometries.Coordinate(0, 0) }));
+            NetTopologySuite.IO.Esri.Shapefile.WriteAllFeatures(new[] { new NetTopologySuite.Features.Feature(land, new NetTopologySuite.Features.AttributesTable { { "id", 1 } }) }, shp);
+            return shp;
+        }
+
+        static int count(Image img, Color c)
+        {
+            var b = (Bitmap)img;
+            int n = 0;
+            for (int x = 0; x < b.Width; x++)
+                for (int y = 0; y < b.Height; y++)
+                    if (b.GetPixel(x, y).ToArgb() == c.ToArgb()) n++;
+            return n;
+        }
     }
 }
