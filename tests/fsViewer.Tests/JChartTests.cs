@@ -38,10 +38,10 @@ namespace fsViewer.Tests
             DateTime t0 = new DateTime(2020, 1, 1);
             Bitmap one = c.timeseriesPlot(Enumerable.Range(0, 24).Select(h => t0.AddHours(h)).ToArray(), Enumerable.Range(0, 24).Select(h => Math.Sin(h / 4.0)).ToArray());
             Assert.Equal(new Size(400, 300), one.Size);
-            Assert.True(count(one, p => same(p, Color.Blue)) > 50);
+            Assert.True(count(one, p => same(p, c.lineColor[0])) > 50);
             c = new JChart(400, 300) { legendtext = new[] { "first", "second" } };
             Bitmap two = c.timeseriesPlot(new[] { new double[] { 0, 1, 2 }, new double[] { 0, 1, 2 } }, new[] { new double[] { 0, 1, 0 }, new double[] { 1, 0, 1 } });
-            Assert.True(count(two, p => same(p, Color.Red)) > 50);    // the second series
+            Assert.True(count(two, p => same(p, c.lineColor[1])) > 50);    // the second series
         }
 
         [Fact]

@@ -174,6 +174,11 @@ namespace fsViewer.Tests
         [Fact]
         public void TriangulateALandPolygonWithTheMesher()
         {
+            // the viewer looks for the mesher at BaseDirectory + "jigsaw64r.exe"; the test host's
+            // BaseDirectory lacks the program's trailing separator
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "jigsaw64r.exe");
+            if (AppDomain.CurrentDomain.BaseDirectory + "jigsaw64r.exe" != exe)
+                File.Copy(exe, AppDomain.CurrentDomain.BaseDirectory + "jigsaw64r.exe", true);
             using (var v = new Viewer(Viewer.Copy("tria.mesh")))
             {
                 v.Plot(plotTypeEnum.meshedit);
