@@ -203,7 +203,7 @@ namespace JLib
 				else
 					Array.Resize<KeyValuePair<int,string>>(ref result, i + 1);
 			}
-			else result = new KeyValuePair<int, string>[0];
+			else { read.Close(); this.closeConn(); result = new KeyValuePair<int, string>[0]; }
 			return result;
 		}
 
