@@ -9,15 +9,6 @@ namespace fsViewer.Tests
 {
     public class MeshViewerTests
     {
-        static bool hasColour(Image img, Color c)
-        {
-            var b = (Bitmap)img;
-            for (int x = 0; x < b.Width; x++)
-                for (int y = 0; y < b.Height; y++)
-                    if (b.GetPixel(x, y).ToArgb() == c.ToArgb()) return true;
-            return false;
-        }
-
         [Fact]
         public void OpenAMeshAndPlotItWithItsNumbersAndLookups()
         {
@@ -26,7 +17,7 @@ namespace fsViewer.Tests
                 Assert.Equal("Orthogonal", v.Ctl<Label>("lblFileInfo").Text);
                 Assert.Equal(new object[] { plotTypeEnum.meshplot, plotTypeEnum.meshedit, plotTypeEnum.bathy }, v.Ctl<ComboBox>("cmbPlotType").Items.Cast<object>());
                 v.Plot(plotTypeEnum.meshplot);
-                Assert.True(hasColour(v.Image, Color.Red));    // the open boundary
+                Assert.True(count(v.Image, Color.Red) > 0);    // the open boundary
                 foreach (string c in new[] { "chbmesh_nodeno", "chbmesh_vfno", "chbmesh_bndno", "chbmesh_voronoi", "chbEditMeshAddAngles" })
                     v.Ctl<CheckBox>(c).Checked = true;
                 v.Ctl<ComboBox>("cmbMesh_find").SelectedIndex = 1;
@@ -71,8 +62,8 @@ namespace fsViewer.Tests
                 Assert.Equal(new[] { 4, 5, 8 }, v.Selected().Skip(4).OrderBy(n => n));
                 Assert.Equal(8, v.Selected("selElems").Count);
                 // copy and paste the selection
-                string copy = v.F.editm.sel2str();
-                v.F.editm.addNodesAndElemsFromStr(copy);
+                v.Key(Keys.Control | Keys.C);
+                v.Key(Keys.Control | Keys.V);
                 Assert.Equal(16, m.noe);
                 Assert.Equal(13 + 13, m.non);
                 v.Do("btnEditMesh_Cancel_Click", DialogResult.No);
