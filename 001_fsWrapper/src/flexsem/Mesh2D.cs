@@ -368,9 +368,9 @@ namespace flexsem
         public int remNodesWith4TriElems()
         {
             int removed = 0;
+            List<int>[] ne = nodeElems();
             for (int n = non - 1; n >= 0; n--)
             {
-                var ne = nodeElems();
                 if (T[n] != 0 || ne[n].Count != 4 || ne[n].Any(e => E[e].Length != 3)) continue;
                 // the ring: each triangle gives the edge opposite n, anticlockwise
                 var next = ne[n].ToDictionary(e => E[e][(Array.IndexOf(E[e], n) + 1) % 3], e => E[e][(Array.IndexOf(E[e], n) + 2) % 3]);
@@ -386,6 +386,7 @@ namespace flexsem
                 E.Add(new[] { ring[0], ring[2], ring[3] });
                 delNode(n, false);
                 removed++;
+                ne = nodeElems();   // the elements were renumbered
             }
             init();
             return removed;
