@@ -90,6 +90,19 @@ namespace fsViewer.Tests
             return NcGen(name, cdl);
         }
 
+        /// <summary>
+        /// A coastline shapefile of one land triangle (0,0), (1,0), (1,1).
+        /// </summary>
+        public static string Coast(string name = "coast.shp")
+        {
+            string shp = Path.Combine(Dir, name);
+            var land = new NetTopologySuite.Geometries.Polygon(new NetTopologySuite.Geometries.LinearRing(new[] {
+                new NetTopologySuite.Geometries.Coordinate(0, 0), new NetTopologySuite.Geometries.Coordinate(1, 0),
+                new NetTopologySuite.Geometries.Coordinate(1, 1), new NetTopologySuite.Geometries.Coordinate(0, 0) }));
+            NetTopologySuite.IO.Esri.Shapefile.WriteAllFeatures(new[] { new NetTopologySuite.Features.Feature(land, new NetTopologySuite.Features.AttributesTable { { "id", 1 } }) }, shp);
+            return shp;
+        }
+
         public static string NcGen(string name, string cdl)
         {
             string cdlFile = File(Path.ChangeExtension(name, "cdl"), cdl), p = Path.Combine(Dir, name);

@@ -75,6 +75,19 @@ namespace fsViewer.Tests
             Answering(answer, () => { f.Close(); Pump(); });
         }
 
+        /// <summary>
+        /// How many pixels of the picture pass f.
+        /// </summary>
+        public static int Count(System.Drawing.Image img, Func<System.Drawing.Color, bool> f)
+        {
+            var b = (System.Drawing.Bitmap)img;
+            int n = 0;
+            for (int x = 0; x < b.Width; x++)
+                for (int y = 0; y < b.Height; y++)
+                    if (f(b.GetPixel(x, y))) n++;
+            return n;
+        }
+
         public static void Pump(int ms = 100)
         {
             for (int i = 0; i < ms / 10; i++) { Application.DoEvents(); Thread.Sleep(10); }

@@ -3,8 +3,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using JLib.JChart;
-using NetTopologySuite.Features;
-using NetTopologySuite.Geometries;
 using Xunit;
 
 namespace fsViewer.Tests
@@ -20,15 +18,6 @@ namespace fsViewer.Tests
             return new mesh(nonpe, Fixtures.En, Fixtures.X, Fixtures.Y, ex, ey);
         }
 
-        static int count(Bitmap b, Func<Color, bool> f)
-        {
-            int n = 0;
-            for (int x = 0; x < b.Width; x++)
-                for (int y = 0; y < b.Height; y++)
-                    if (f(b.GetPixel(x, y))) n++;
-            return n;
-        }
-
         static bool same(Color a, Color b) { return a.ToArgb() == b.ToArgb(); }
 
         [Fact]
@@ -38,10 +27,10 @@ namespace fsViewer.Tests
             DateTime t0 = new DateTime(2020, 1, 1);
             Bitmap one = c.timeseriesPlot(Enumerable.Range(0, 24).Select(h => t0.AddHours(h)).ToArray(), Enumerable.Range(0, 24).Select(h => Math.Sin(h / 4.0)).ToArray());
             Assert.Equal(new Size(400, 300), one.Size);
-            Assert.True(count(one, p => same(p, c.lineColor[0])) > 50);
+            Assert.True(Gui.Count(one, p => same(p, c.lineColor[0])) > 50);
             c = new JChart(400, 300) { legendtext = new[] { "first", "second" } };
             Bitmap two = c.timeseriesPlot(new[] { new double[] { 0, 1, 2 }, new double[] { 0, 1, 2 } }, new[] { new double[] { 0, 1, 0 }, new double[] { 1, 0, 1 } });
-            Assert.True(count(two, p => same(p, c.lineColor[1])) > 50);    // the second series
+            Assert.True(Gui.Count(two, p => same(p, c.lineColor[1])) > 50);    // the second series
         }
 
         [Fact]
@@ -54,7 +43,7 @@ namespace fsViewer.Tests
             Assert.Equal("greypal", c.getpaletteName());
             Bitmap b = c.areaPlot(square(), new double[] { 0, 0, 0, 0, 10, 10, 10, 10 });
             // greypal runs from white to black: the low half is white, the high half black
-            Assert.True(count(b, p => p.R == p.G && p.G == p.B && p.R < 80) > 5000);
+            Assert.True(Gui.Count(b, p => p.R == p.G && p.G == p.B && p.R < 80) > 5000);
             Assert.InRange(c.zAxis.max, 10, 11);
         }
 
@@ -72,7 +61,7 @@ namespace fsViewer.Tests
             Bitmap b = c.contourPlot(x, y, z);
             Assert.Equal(new Size(300, 300), b.Size);
             Assert.InRange(c.zAxis.max, 5, 6);
-            Assert.True(count(b, p => p.R == p.G && p.R > 20 && p.R < 235) > 1000);   // greys between the ends
+            Assert.True(Gui.Count(b, p => p.R == p.G && p.R > 20 && p.R < 235) > 1000);   // greys between the ends
         }
 
         [Fact]
@@ -82,7 +71,7 @@ namespace fsViewer.Tests
             mesh m = square();
             int[] vfn = { 0, 1, 1, 2, 2, 5, 5, 8, 8, 7, 7, 6, 6, 3, 3, 0 }, vft = { 99, 99, 99, 1, 1, 99, 99, 99 };
             Bitmap plain = c.meshPlot(vfn, Fixtures.X, Fixtures.Y, vft, m.elemXCoor, m.elemYCoor, m.elemXCoor, m.elemYCoor, true, true, true, true, 1, 2, 3);
-            Assert.True(count(plain, p => !same(p, Color.White)) > 500);
+            Assert.True(Gui.Count(plain, p => !same(p, Color.White)) > 500);
             m.popFaces(vfn, vft);
             m.popVoronoiPts(m.elemXCoor, m.elemYCoor, new double[0]);
             c = new JChart(400, 300);
@@ -98,8 +87,8 @@ namespace fsViewer.Tests
             c.meshPEhighlightNode(4);
             c.meshPEhighlightFace(3);
             Bitmap b = c.meshPEDraw();
-            Assert.True(count(b, p => same(p, Color.Red)) > 20);       // boundary 1 and its number
-            Assert.True(count(b, p => p.R > 150 && p.G < 100 && p.B < 100) > 1000);   // the large angles
+            Assert.True(Gui.Count(b, p => same(p, Color.Red)) > 20);       // boundary 1 and its number
+            Assert.True(Gui.Count(b, p => p.R > 150 && p.G < 100 && p.B < 100) > 1000);   // the large angles
         }
 
         [Fact]
@@ -112,25 +101,23 @@ namespace fsViewer.Tests
             for (int i = 0; i < fi._buffer.Length; i += 4)
                 BitConverter.GetBytes(Color.Lime.ToArgb()).CopyTo(fi._buffer, i);
             Bitmap b = c.areaPlotInterpolDraw(fi.getBitmap());
-            Assert.True(count(b, p => same(p, Color.Lime)) > r.Width * r.Height / 2);
+            Assert.True(Gui.Count(b, p => same(p, Color.Lime)) > r.Width * r.Height / 2);
             Func<Color, bool> dark = p => p.R < 60 && p.G < 60 && p.B < 60;
-            int before = count(c.plot, dark);
+            int before = Gui.Count(c.plot, dark);
             c.drawVelocityArrows(new double[] { 0.5, -0.5 }, new double[] { 0.2, 0.3 }, new double[] { 0.5, 1.5 }, new double[] { 0.5, 1.5 }, 100);
             c.drawText(new[] { "A" }, new double[] { 1 }, new double[] { 1 });
             c.lines[0] = true;
             c.drawSection(new double[] { 0, 2 }, new double[] { 0, 2 });
-            Assert.True(count(c.plot, dark) > before + 50);
+            Assert.True(Gui.Count(c.plot, dark) > before + 50);
         }
 
         [Fact]
         public void CoastlinesFromAShapefileAndSavedPictures()
         {
-            string shp = Path.Combine(Fixtures.Dir, "coast.shp");
-            var land = new Polygon(new LinearRing(new[] { new Coordinate(0, 0), new Coordinate(1, 0), new Coordinate(1, 1), new Coordinate(0, 0) }));
-            NetTopologySuite.IO.Esri.Shapefile.WriteAllFeatures(new[] { new Feature(land, new AttributesTable { { "id", 1 } }) }, shp);
+            string shp = Fixtures.Coast();
             var c = new JChart(300, 300) { coastlineFile = shp, coastLines = true };
             Bitmap b = c.areaPlot(square(), new double[8]);
-            Assert.True(count(b, p => same(p, Color.FromArgb(180, 215, 158))) > 1000);
+            Assert.True(Gui.Count(b, p => same(p, Color.FromArgb(180, 215, 158))) > 1000);
             foreach (string ext in new[] { ".png", ".jpg" })
             {
                 string f = Path.Combine(Fixtures.Dir, "chart" + ext);

@@ -17,7 +17,7 @@ namespace fsViewer.Tests
                 Assert.Equal("Orthogonal", v.Ctl<Label>("lblFileInfo").Text);
                 Assert.Equal(new object[] { plotTypeEnum.meshplot, plotTypeEnum.meshedit, plotTypeEnum.bathy }, v.Ctl<ComboBox>("cmbPlotType").Items.Cast<object>());
                 v.Plot(plotTypeEnum.meshplot);
-                Assert.True(count(v.Image, Color.Red) > 0);    // the open boundary
+                Assert.True(Gui.Count(v.Image, p => p.ToArgb() == Color.Red.ToArgb()) > 0);    // the open boundary
                 foreach (string c in new[] { "chbmesh_nodeno", "chbmesh_vfno", "chbmesh_bndno", "chbmesh_voronoi", "chbEditMeshAddAngles" })
                     v.Ctl<CheckBox>(c).Checked = true;
                 v.Ctl<ComboBox>("cmbMesh_find").SelectedIndex = 1;
@@ -42,7 +42,7 @@ namespace fsViewer.Tests
         [Fact]
         public void MeshEditSelectsDeletesAddsAndSaves()
         {
-            string file = Viewer.Copy("edit.mesh");
+            string file = Fixtures.Mesh("edit.mesh");
             using (var v = new Viewer(file))
             {
                 v.Plot(plotTypeEnum.meshedit);
@@ -95,7 +95,7 @@ namespace fsViewer.Tests
         [Fact]
         public void MeshEditMovesToolsAndSquareSection()
         {
-            using (var v = new Viewer(Viewer.Copy("tools.mesh")))
+            using (var v = new Viewer(Fixtures.Mesh("tools.mesh")))
             {
                 v.Plot(plotTypeEnum.meshedit);
                 var mode = v.Ctl<ComboBox>("cmbEditMesh_mode");
@@ -140,7 +140,7 @@ namespace fsViewer.Tests
         [Fact]
         public void BathyEditClickSaveLoadAndMinimum()
         {
-            string file = Viewer.Copy("depth.mesh");
+            string file = Fixtures.Mesh("depth.mesh");
             using (var v = new Viewer(file))
             {
                 v.Plot(plotTypeEnum.bathy);
@@ -170,7 +170,7 @@ namespace fsViewer.Tests
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "jigsaw64r.exe");
             if (AppDomain.CurrentDomain.BaseDirectory + "jigsaw64r.exe" != exe)
                 File.Copy(exe, AppDomain.CurrentDomain.BaseDirectory + "jigsaw64r.exe", true);
-            using (var v = new Viewer(Viewer.Copy("tria.mesh")))
+            using (var v = new Viewer(Fixtures.Mesh("tria.mesh")))
             {
                 v.Plot(plotTypeEnum.meshedit);
                 var m = v.Rf.mInfo.mesh2d;
@@ -201,41 +201,22 @@ namespace fsViewer.Tests
         [Fact]
         public void CoastlinesOnTheInterpolatedPlotAndInMeshEdit()
         {
-            string shp = JChartTestsCoast();
+            string shp = Fixtures.Coast("land.shp");
+            Color land = Color.FromArgb(180, 215, 158);
             using (var v = new Viewer(Fixtures.Result()))
             {
                 v.F.sets.pp.JC.coastlineFile = shp;
                 v.Plot(plotTypeEnum.areaplotIntp);
-                Assert.True(count(v.Image, Color.FromArgb(180, 215, 158)) > 1000);
+                Assert.True(Gui.Count(v.Image, p => p.ToArgb() == land.ToArgb()) > 1000);
             }
             using (var v = new Viewer(Fixtures.Mesh()))
             {
                 v.F.sets.pp.JC.coastlineFile = shp;
                 v.Plot(plotTypeEnum.meshedit);
-                Assert.Equal(0, count(v.Image, Color.FromArgb(180, 215, 158)));
+                Assert.Equal(0, Gui.Count(v.Image, p => p.ToArgb() == land.ToArgb()));
                 v.Ctl<CheckBox>("chbEditMeshAddCoast").Checked = true;
-                Assert.True(count(v.Image, Color.FromArgb(180, 215, 158)) > 1000);
+                Assert.True(Gui.Count(v.Image, p => p.ToArgb() == land.ToArgb()) > 1000);
             }
-        }
-
-        static string JChartTestsCoast()
-        {
-            string shp = Path.Combine(Fixtures.Dir, "land.shp");
-            var land = new NetTopologySuite.Geometries.Polygon(new NetTopologySuite.Geometries.LinearRing(new[] {
-                new NetTopologySuite.Geometries.Coordinate(0, 0), new NetTopologySuite.Geometries.Coordinate(1, 0),
-                new NetTopologySuite.Geometries.Coordinate(1, 1), new NetTopologySuite.Geometries.Coordinate(0, 0) }));
-            NetTopologySuite.IO.Esri.Shapefile.WriteAllFeatures(new[] { new NetTopologySuite.Features.Feature(land, new NetTopologySuite.Features.AttributesTable { { "id", 1 } }) }, shp);
-            return shp;
-        }
-
-        static int count(Image img, Color c)
-        {
-            var b = (Bitmap)img;
-            int n = 0;
-            for (int x = 0; x < b.Width; x++)
-                for (int y = 0; y < b.Height; y++)
-                    if (b.GetPixel(x, y).ToArgb() == c.ToArgb()) n++;
-            return n;
         }
     }
 }

@@ -74,12 +74,5 @@ namespace fsViewer.Tests
         }
 
         public List<int> Selected(string list = "selNodes") { return Gui.Get<List<int>>(F.editm, list); }
-
-        public static string Copy(string name)
-        {
-            string p = Path.Combine(Fixtures.Dir, name);
-            File.Copy(Fixtures.Mesh(), p, true);
-            return p;
-        }
     }
 }
