@@ -1464,6 +1464,7 @@ namespace fsViewer{
         }
         
         private void lstpt_pts_SelectedIndexChanged(object sender, EventArgs e){
+            if(this.lstpt_pts.SelectedItem == null) return;
             var tmp = this.lstpt_pts.SelectedItem.ToString().Split(';');
             txtpt_name.Text = tmp[0];
             txtpt_lon.Text = tmp[1];

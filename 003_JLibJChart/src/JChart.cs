@@ -968,11 +968,11 @@ namespace JLib.JChart
                         double zVal = global::alglib.spline2d.spline2dcalc(s, xPoint, j * yLen + yAxis.min);
                         // The buffer is row-major with box.Width ints per row, matching the
                         // Format32bppArgb layout the bits are locked with below.
-                        arg0[(j + box.marTop) * box.Width + i + box.marLeft] = getColorFromZVal(zVal).ToArgb();
+                        arg0[(n - 1 - j + box.marTop) * box.Width + i + box.marLeft] = getColorFromZVal(zVal).ToArgb();
 
                     }
                     else
-                        arg0[(j + box.marTop) * box.Width + i + box.marLeft] = c0;
+                        arg0[(n - 1 - j + box.marTop) * box.Width + i + box.marLeft] = c0;
 
 
                 }

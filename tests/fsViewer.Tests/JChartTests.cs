@@ -48,20 +48,26 @@ namespace fsViewer.Tests
         }
 
         [Fact]
-        public void ContourPlotFillsDeleteValues()
+        public void ContourPlotFillsDeleteValuesTheRightWayUp()
         {
             var c = new JChart(300, 300);
             c.setpaletteByName("greypal");
-            double[] x = { 0, 1, 2, 3 }, y = { 0, 1, 2 };
-            double[] z = new double[12];
-            for (int i = 0; i < 4; i++)
-                for (int j = 0; j < 3; j++)
-                    z[i * 3 + j] = i + j;
-            z[5] = c.delVal;
+            double[] x = { 0, 1, 2, 3, 4 }, y = { 0, 1, 2, 3 };
+            double[] z = new double[20];
+            for (int i = 0; i < 5; i++)
+                for (int j = 0; j < 4; j++)
+                    z[i * 4 + j] = 10 * y[j] + x[i];
+            z[2 * 4 + 1] = c.delVal;   // the cell at (2, 1)
             Bitmap b = c.contourPlot(x, y, z);
             Assert.Equal(new Size(300, 300), b.Size);
-            Assert.InRange(c.zAxis.max, 5, 6);
+            Assert.InRange(c.zAxis.max, 34, 40);
             Assert.True(Gui.Count(b, p => p.R == p.G && p.R > 20 && p.R < 235) > 1000);   // greys between the ends
+            plotBox box = c.box;
+            Func<double, double, int> at = (px, py) => b.GetPixel(box.Left + box.x2pc(px), box.Top + box.y2pc(py)).ToArgb();
+            // greypal runs from white to black: the high values, at the top, are the darker
+            Assert.True(Color.FromArgb(at(0.5, 2.8)).R + 100 < Color.FromArgb(at(0.5, 0.2)).R);
+            Assert.Equal(box.backgroundColor.ToArgb(), at(2, 1));
+            Assert.NotEqual(box.backgroundColor.ToArgb(), at(2, 2));
         }
 
         [Fact]

@@ -32,10 +32,36 @@ namespace fsViewer.Tests
                     Point p = v.Px(m.exCoor[e], m.eyCoor[e]);
                     Assert.Equal(e, v.F.sets.pp.pixelCoor2elemID(p.X, p.Y));
                 }
-                // the station list names the element of a clicked point
+            }
+        }
+
+        [Fact]
+        public void StationToolAddsRenamesAndDeletesPoints()
+        {
+            using (var v = new Viewer(Fixtures.Mesh("stations.mesh")))
+            {
+                v.Plot(plotTypeEnum.meshplot);
+                var list = v.Ctl<ListBox>("lstpt_pts");
+                var name = v.Ctl<TextBox>("txtpt_name");
                 v.Do("btnPtTool_Click");
+                v.Click(0.4, 1.6);
                 v.Click(1.6, 0.2);
+                Assert.Equal(2, list.Items.Count);
+                Assert.Equal(1, list.SelectedIndex);
+                Assert.Equal("pt1", name.Text);
+                string lon = v.Ctl<TextBox>("txtpt_lon").Text, lat = v.Ctl<TextBox>("txtpt_lat").Text;
+                Assert.Equal(1.6, double.Parse(lon), 1);
+                Assert.Equal(0.2, double.Parse(lat), 1);
                 Assert.Equal("Elem 2", v.Ctl<Label>("lblpt_info").Text);
+                // Save renames the selected point and keeps it selected
+                name.Text = "buoy";
+                v.Do("btnpt_save_Click");
+                Assert.Equal("buoy;" + lon + ";" + lat, list.Items[1]);
+                Assert.Equal(1, list.SelectedIndex);
+                // Delete removes it and selects the first point
+                Gui.Call(v.F, "lstpt_pts_KeyDown", list, new KeyEventArgs(Keys.Delete));
+                Assert.Equal(new[] { "pt0" }, list.Items.Cast<object>().Select(o => o.ToString().Split(';')[0]));
+                Assert.Equal("pt0", name.Text);
             }
         }
 
@@ -107,7 +133,7 @@ namespace fsViewer.Tests
                 mode.SelectedIndex = 7 > mode.Items.Count - 1 ? mode.Items.Count - 1 : 7;
                 v.F.editm.mode = 7;
                 double vx = m.eVoronoiX[2], vy = m.eVoronoiY[2];
-                v.Drag(vx, vy, vx + 0.1, vy - 0.1);
+                v.Drag(vx, vy, vx + 0.1, vy + 0.1);   // along its inner face
                 Assert.Contains(m.eVoronoiX, x => Math.Abs(x - vx - 0.1) < 0.02);
                 Assert.False(m.isOrthogonal);
                 // tools: centre the inner node again, then empty the mesh of its inner nodes

@@ -75,6 +75,10 @@ namespace fsViewer.Tests
             Assert.True(q.eIsAcute[1]);
             fsMesh2DWrapper obtuse = mesh("3\t1\n0\t0\n4\t0\n2\t0.5\n0\t1\t2\n");
             Assert.False(obtuse.eIsAcute[0]);
+            // squares split in two at real-world coordinates: both triangles share one circumcentre
+            string grid = "16\t18\n" + string.Concat(Enumerable.Range(0, 16).Select(n => (10 + n % 4 / 10.0) + "\t" + (55 + n / 4 / 10.0) + "\n")) +
+                string.Concat(Enumerable.Range(0, 9).Select(s => s + s / 3).Select(a => a + "\t" + (a + 1) + "\t" + (a + 5) + "\n" + a + "\t" + (a + 5) + "\t" + (a + 4) + "\n"));
+            Assert.True(mesh(grid).isOrthogonal);
         }
 
         [Fact]

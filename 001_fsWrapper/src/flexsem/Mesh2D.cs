@@ -101,7 +101,7 @@ namespace flexsem
                 int a = vfn[2 * f], b = vfn[2 * f + 1], e0 = vfe[2 * f], e1 = vfe[2 * f + 1];
                 double ux = vorX[e1] - vorX[e0], uy = vorY[e1] - vorY[e0], wx = nx[b] - nx[a], wy = ny[b] - ny[a];
                 double lu = Math.Sqrt(ux * ux + uy * uy);
-                anglesVF[f] = lu == 0 ? 0 : Math.Asin(Math.Min(1, Math.Abs(ux * wx + uy * wy) / (lu * vfl[f]))) * 180 / Math.PI;
+                anglesVF[f] = lu <= 1e-9 * vfl[f] ? 0 : Math.Asin(Math.Min(1, Math.Abs(ux * wx + uy * wy) / (lu * vfl[f]))) * 180 / Math.PI;
             }
             return 0;
         }
