@@ -42,6 +42,10 @@ namespace fsViewer
                 ebli = rf.mInfo.ebli;
                 botLayerIdx = rf.mInfo.botlayerIdx();
             }
+            else {
+                ebli = null;
+                botLayerIdx = null;
+            }
         }
 
         public string workFldr {
@@ -477,7 +481,7 @@ namespace fsViewer
             elemNo = rf.mInfo.mesh2d.pointElem(P.X, P.Y);
             // Raises the layer to the element's bottom layer so the series is never read below the
             // seabed. The adjusted value is returned through ref.
-            if ((ebli != null) && (layerNo < ebli[elemNo]))
+            if ((ebli != null) && (elemNo >= 0) && (layerNo < ebli[elemNo]))
                 layerNo = ebli[elemNo];
             return timeSeriesPlot(itemNo, layerNo, elemNo, "", "", 0, 0);
         }
@@ -540,7 +544,7 @@ namespace fsViewer
                     rfa.filename = addFiles[i];
                     // Every extra file is read with the same item, element, layer and window, and
                     // all of them reuse this file's time axis.
-                    if ((rfa.readHeader() < 0) || (rfa.items.Length < itemNo - 1))
+                    if ((rfa.readHeader() < 0) || (rfa.items.Length < itemNo + 1))
                         throw new Exception("Incompatible file: '" + addFiles[i] + "'");
                     if ((startDT != "") && (endDT != ""))
                         ad[i + 1] = rfa.readTimeSeries(itemNo, elemNo, layerNo, startIdx, endIdx);

@@ -125,9 +125,8 @@ namespace fsViewer
                 {
                     g.DrawLine(starPen, cp, item);
                 }
-                // Labels need at least one angle per arm less one; type 0 still reads angles[s]
-                // for every arm.
-                if (angles != null && angles.Length >= (starPts.Length - 1))
+                // Labels need one angle per arm.
+                if (angles != null && angles.Length >= starPts.Length)
                 {
                     for (int s = 0; s < starPts.Length; s++)
                     {
@@ -147,7 +146,7 @@ namespace fsViewer
                                 g.DrawString(astr, angleFont, (angles[s] < 90) ? gBrush : rBrush, calcAngleTextPos(cp, starPts[s], starPts[next], g, astr));
                             }
 
-                            if (starOuterAngles.Length >= (s * 2))
+                            if (starOuterAngles.Length > (s * 2 + 1))
                             {
                                 if (starOuterAngles[s*2] >= 0)
                                 {

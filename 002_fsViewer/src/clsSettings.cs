@@ -68,7 +68,7 @@ namespace fsViewer
             JIsoStor.setSetting("BathyFile", pp.bathyFile);
             // Stored as comma-separated text, for example "-30,0", which getSettings parses back
             // with csv2doubleArr.
-            JIsoStor.setSetting("BathyScale", string.Join(",", pp.bathyScale));
+            JIsoStor.setSetting("BathyScale", string.Join(",", pp.bathyScale.Select(v => v.ToString(System.Globalization.CultureInfo.InvariantCulture))));
             JIsoStor.setSetting("DefaultPalette", pp.JC.getpaletteName());
             JIsoStor.setSetting("LineWidth", pp.JC.lineWidth[0]);
             JIsoStor.setSetting("PointSize", pp.JC.pointSize[0]);

@@ -169,6 +169,7 @@ namespace fsViewer
                 pPlotUR = m_pp.plotUR;
             }
 
+            g.Dispose();
             m_pb.Image = bmpOverlay;
 
 
@@ -196,6 +197,7 @@ namespace fsViewer
                     lstnodes.Add(i);
 
             m_m.editDelNodesElems(elems, lstnodes.ToArray());
+            nodevf = m_m.nodevf();
         }
 
         public void resetSel()
@@ -268,6 +270,7 @@ namespace fsViewer
                 // The selected nodes are passed in click order. The selection is then reset
                 // because node numbers change.
                 m_m.editRenumberNodes(selNodes.ToArray());
+                nodevf = m_m.nodevf();
                 resetSel();
                 return "";
             }
@@ -809,6 +812,7 @@ namespace fsViewer
                 {
                     addNodesAndElemsFromStr(Clipboard.GetText());
                     nodevf = m_m.nodevf();
+                    hasChanges = true;
                     return true;
                 }
             }
@@ -885,10 +889,10 @@ namespace fsViewer
             for (int i = 0; i < m_m.non; i++)
                 if(!exclLandNodes || NodesType[i] < 99)
                     if (JTools.inPoly(m_m.nxCoor[i], m_m.nyCoor[i], selNodesX, selNodesY))
-                        selNodes.Add(i);
+                        addNode(i);
 
             for (int i = 0; i < m_m.noe; i++)
-                if (JTools.inPoly(m_m.exCoor[i], m_m.eyCoor[i], selNodesX, selNodesY))
+                if (!selElems.Contains(i) && JTools.inPoly(m_m.exCoor[i], m_m.eyCoor[i], selNodesX, selNodesY))
                     selElems.Add(i);
         }
 
@@ -902,7 +906,7 @@ namespace fsViewer
             {
                 m_m.editDelElem(selElems[i], false);
                 if (lstBathy != null)
-                    lstBathy.Remove(i);
+                    lstBathy.RemoveAt(selElems[i]);
             }
 
             selNodes.Sort();
@@ -937,7 +941,7 @@ namespace fsViewer
 
         private Point[] nodeNeigbours(int n)
         {
-            if (curNode < nodevf.Length-1)
+            if (curNode < nodevf.Length)
             {
                 int nodevfLength = nodevf[curNode].Count();
                 Point[] nodes = new Point[nodevfLength];

@@ -139,7 +139,7 @@ namespace fsViewer
         /// to end with one.
         /// </summary>
         public string triangulate(ref fsMesh2DWrapper mesh,
-            string workFldr, string opt = "pqa0.8")
+            string workFldr, string opt = "")
         {
             string ret = "";
             if (nodesLst.Count() > 0)
@@ -169,9 +169,9 @@ namespace fsViewer
                         }
                     }
                     // Options are separated by line breaks, semicolons or tabs, and each one has
-                    // to be name=value. An entry without '=' is reported in the returned text and
-                    // skipped, but the run still goes ahead.
-                    string[] opts = opt.Split(new string[] { "\r\n", ";", "\t" }, StringSplitOptions.None);
+                    // to be name=value; empty entries are passed over. An entry without '=' is
+                    // reported in the returned text and skipped, but the run still goes ahead.
+                    string[] opts = opt.Split(new string[] { "\r\n", ";", "\t" }, StringSplitOptions.RemoveEmptyEntries);
                     for (int i=0; i<opts.Length; i++)
                     {
                         string[] nv = opts[i].Split(new char[] { '=' });
@@ -193,7 +193,8 @@ namespace fsViewer
                             List<int> nodeMapToByte = new List<int>();
                             double epsilon = 0.000001;
                             // Builds a map from each leading node of the new mesh to the matching
-                            // node of the current mesh, compared by coordinates within epsilon.
+                            // node anywhere in the current mesh, compared by coordinates within
+                            // epsilon.
                             // The scan stops at the first new node with no match, so only a
                             // leading run of matching nodes is mapped and every later node counts
                             // as new.
@@ -203,7 +204,7 @@ namespace fsViewer
 
                                 //test coorinates of node i of current node list 
                                 //if existing in new mesh
-                                for (int j2 = 0; j2 < nodes; j2++)
+                                for (int j2 = 0; j2 < mesh.non; j2++)
                                 {
                                     if (Math.Abs(mesh.nxCoor[j2] - nMesh.nxCoor[i]) < epsilon &&
                                         Math.Abs(mesh.nyCoor[j2] - nMesh.nyCoor[i]) < epsilon)

@@ -71,7 +71,7 @@ namespace fsViewer
                     foreach (string el in elems)
                     {
                         int eNumber = -1;
-                        int.TryParse(el, out eNumber);
+                        if (!int.TryParse(el, out eNumber)) eNumber = -1;
                         if (eNumber >= 0 && eNumber < r.mInfo.mesh2d.noe)
                         {
                             sb.Append("\r\nElement number " + eNumber.ToString() + ".\r\n");

@@ -184,6 +184,7 @@ namespace fsViewer{
             jdnPALayer._Length = rf.mInfo.nol;
             jdnPALayer._Index = 1;
 
+            cmbPAColors.Items.Clear();
             cmbPAColors.Items.AddRange(sets.pp.JC.paletteNames);
             cmbPAColors.SelectedIndex = JLib.JIsoStor.getSetting("cmbPAColors.SelectedIndex",0);
 
@@ -291,10 +292,10 @@ namespace fsViewer{
             var newName = fileName;
             fileToolStripMenuItem.DropDownItems.Add(newT);
 
-            // The reverse walk restores the old order under the new entry, capped at nRecentFiles
-            // old entries. Example: [A,B,C] and B reopened gives tmp=[C,A], then the menu and CSV
-            // become "B,A,C".
-            for(int i = (tmp.Count > sets.nRecentFiles? sets.nRecentFiles: tmp.Count) - 1; i>=0;i--){
+            // The reverse walk restores the old order under the new entry, capped at the
+            // nRecentFiles most recent old entries. Example: [A,B,C] and B reopened gives
+            // tmp=[C,A], then the menu and CSV become "B,A,C".
+            for(int i = tmp.Count - 1; i >= Math.Max(0, tmp.Count - sets.nRecentFiles);i--){
                 fileToolStripMenuItem.DropDownItems.Add(tmp[i]);
                 newName = newName + "," + tmp[i].Tag?.ToString();
             }
@@ -418,7 +419,7 @@ namespace fsViewer{
 
         private void infoToolStripMenuItem_Click(object sender, EventArgs e){
             var frm = new frmInfo();
-            frm.cf = rf.filename;
+            if (rf != null) frm.cf = rf.filename;
             frm.ShowDialog(this);
         }
 
@@ -1101,6 +1102,8 @@ namespace fsViewer{
                         if(clickedPts.Count>1){
                             gfx.DrawLine(pn,clickedPts[clickedPts.Count-2],new Point(e.X,e.Y));
                         }
+                        pn.Dispose();
+                        gfx.Dispose();
 
                         string tmp = "";
                         for(int i=0; i<clickedPts.Count;i++){
@@ -1181,13 +1184,15 @@ namespace fsViewer{
         }
         private void jdnTPElem__indexChanged(int index){
             if(sets.pp.ebli != null){
+                int layer = jdnTPLayer._base + jdnTPLayer._Index;
                 jdnTPLayer._base = sets.pp.ebli[jdnTPElem._Index];
                 jdnTPLayer._Length = rf.mInfo.nol - sets.pp.ebli[jdnTPElem._Index];
-                // After a base change the index is kept at or above the element's first valid
-                // layer.
-                if(jdnTPLayer._Index < jdnTPLayer._base){
-                    jdnTPLayer._Index =  jdnTPLayer._base;
+                // After a base change the same layer is kept, raised to the element's first
+                // valid layer; the index counts from that base.
+                if(layer < jdnTPLayer._base){
+                    layer = jdnTPLayer._base;
                 }
+                jdnTPLayer._Index = layer - jdnTPLayer._base;
             }
             updatePlot();
         }
@@ -1277,6 +1282,8 @@ namespace fsViewer{
                         gfx.DrawLine(pn,clickedPts[i-1],clickedPts[i]);
                     }
                 }
+                pn.Dispose();
+                gfx.Dispose();
             }
         }
 

@@ -153,7 +153,7 @@ namespace fsViewer
             jfcBathyFile._fileName = sets.pp.bathyFile;
             jfcBathyFile._addCurrentToList();
 
-            jfcBathyBreaks._fileName = string.Join(",", sets.pp.bathyScale.ToArray());
+            jfcBathyBreaks._fileName = string.Join(",", sets.pp.bathyScale.Select(v => v.ToString(System.Globalization.CultureInfo.InvariantCulture)));
             jfcBathyBreaks._addCurrentToList();
 
             // The designer's palette entries are replaced by the names the chart provides, so the

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.IO;
+using System.Globalization;
 using JLib;
 
 namespace fsViewer
@@ -42,9 +43,9 @@ namespace fsViewer
 
         private void point2sb(Tuple<double,double> p, ref StringBuilder sb, char sep)
         {
-            sb.Append(p.Item1);
+            sb.Append(p.Item1.ToString(CultureInfo.InvariantCulture));
             sb.Append(sep);
-            sb.Append(p.Item2);
+            sb.Append(p.Item2.ToString(CultureInfo.InvariantCulture));
             sb.Append(sep);
             sb.Append("0\r\n");
         }
@@ -78,9 +79,9 @@ namespace fsViewer
         {
             int numberOfPoints = elemSizeGridRes;
             // Row count keeps the HFUN cells roughly square: with elemSizeGridRes 100 and a box
-            // 2000 wide by 500 high, 100 columns give 25 rows. A zero-width box divides by zero
-            // here.
-            int numberOfRows = (int)((ymax - ymin) / (xmax - xmin) * numberOfPoints);
+            // 2000 wide by 500 high, 100 columns give 25 rows, and a flat box at least one row.
+            // A zero-width box divides by zero here.
+            int numberOfRows = Math.Max(1, (int)((ymax - ymin) / (xmax - xmin) * numberOfPoints));
             double xstep = (xmax - xmin) / numberOfPoints;
             double ystep = (ymax - ymin) / numberOfRows;
             
@@ -91,7 +92,7 @@ namespace fsViewer
             for (int j=0; j<numberOfPoints; j++)
             {
                 double x = xmin + j * xstep;
-                sbHeader.Append(x);
+                sbHeader.Append(x.ToString(CultureInfo.InvariantCulture));
                 sbHeader.Append("\r\n");
                 for (int i=0; i<numberOfRows; i++)
                 {
@@ -99,10 +100,12 @@ namespace fsViewer
                     double est = 0;
                     double wa;
                     double wsum = 0;
-                    // The y coordinates are appended once per column, so COORD=2 holds them
-                    // numberOfPoints times while announcing only numberOfRows.
-                    sbColumn.Append(y);
-                    sbColumn.Append("\r\n");
+                    // The y coordinates are listed once, with the first column.
+                    if (j == 0)
+                    {
+                        sbColumn.Append(y.ToString(CultureInfo.InvariantCulture));
+                        sbColumn.Append("\r\n");
+                    }
                     // Inverse distance weighting over all sample rows; each data row is x, y,
                     // element size.
                     for (int p=0;p<data.GetLength(0);p++)
@@ -137,7 +140,7 @@ namespace fsViewer
                     {
                         est = double.MaxValue;
                     }
-                    sbValue.Append(est);
+                    sbValue.Append(est.ToString(CultureInfo.InvariantCulture));
                     sbValue.Append("\r\n");
                 }
             }

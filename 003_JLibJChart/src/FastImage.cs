@@ -58,22 +58,23 @@ namespace JLib.JChart
             // byte 1208. Out-of-range x or y is not checked here.
             int offset = (y * Width + x) * BytesPerPixel;
             return Color.FromArgb(
-                _buffer[offset],
-                _buffer[offset + 1],
+                _buffer[offset + 3],
                 _buffer[offset + 2],
-                _buffer[offset + 3]);
+                _buffer[offset + 1],
+                _buffer[offset]);
         }
 
         /// <summary>
-        /// Writes bytes in A, R, G, B order, the same order GetPixel reads them back.
+        /// Writes bytes in B, G, R, A order, the memory layout of Format32bppArgb that GetPixel
+        /// reads back.
         /// </summary>
         public void SetPixel(int x, int y, Color color)
         {
             int offset = (y * Width + x) * BytesPerPixel;
-            _buffer[offset] = color.A;
-            _buffer[offset + 1] = color.R;
-            _buffer[offset + 2] = color.G;
-            _buffer[offset + 3] = color.B;
+            _buffer[offset] = color.B;
+            _buffer[offset + 1] = color.G;
+            _buffer[offset + 2] = color.R;
+            _buffer[offset + 3] = color.A;
         }
 
         public void Save(string filename)
@@ -104,9 +105,12 @@ namespace JLib.JChart
                 var stride = BytesPerPixel * Width;
                 var format = PixelFormat.Format32bppArgb;
 
-                // The bitmap returned here reads from the buffer's address, but the pin is
-                // released in the finally block before the caller uses it.
-                return new Bitmap(Width, Height, stride, format, scan0);
+                // The bitmap over the pinned buffer is copied, so the one returned owns its pixels
+                // once the pin is released.
+                using (var bitmap = new Bitmap(Width, Height, stride, format, scan0))
+                {
+                    return new Bitmap(bitmap);
+                }
             }
             finally
             {

@@ -729,11 +729,13 @@ namespace JLib.JChart
             // column.
             if (colorScaleWidth < 0)
             {
-                Graphics gt = Graphics.FromImage(new Bitmap(box.Width, box.Height));
-                colorScaleWidth = zAxis.maxLabelWidth(gt) + 40;
+                using (Bitmap bt = new Bitmap(box.Width, box.Height))
+                using (Graphics gt = Graphics.FromImage(bt))
+                    colorScaleWidth = zAxis.maxLabelWidth(gt) + 40;
             }
 
-            if (colorScaleWidth > 0)
+            // A cell split by an earlier plot keeps its colour scale column.
+            if (colorScaleWidth > 0 && boxLst[m_curPlotIdx].Count == 1)
                 setupColorscalePlot(colorScaleWidth);
 
 
@@ -891,8 +893,10 @@ namespace JLib.JChart
             }
 
             // Splits the current plot into the main area and a right-hand column for the colour
-            // scale before initDraw, so the main box below is the narrower one.
-            setupColorscalePlot(colorScaleWidth);
+            // scale before initDraw, so the main box below is the narrower one; a cell split by
+            // an earlier plot keeps its column.
+            if (boxLst[m_curPlotIdx].Count == 1)
+                setupColorscalePlot(colorScaleWidth);
             //Set main plotting area
             box.axes[0] = xAxis;
             box.axes[1] = yAxis;
@@ -1028,11 +1032,13 @@ namespace JLib.JChart
 
             if (colorScaleWidth < 0)
             {
-                Graphics gt = Graphics.FromImage(new Bitmap(box.Width, box.Height));
-                colorScaleWidth = zAxis.maxLabelWidth(gt) + 40;
+                using (Bitmap bt = new Bitmap(box.Width, box.Height))
+                using (Graphics gt = Graphics.FromImage(bt))
+                    colorScaleWidth = zAxis.maxLabelWidth(gt) + 40;
             }
 
-            if (colorScaleWidth > 0)
+            // A cell split by an earlier plot keeps its colour scale column.
+            if (colorScaleWidth > 0 && boxLst[m_curPlotIdx].Count == 1)
                 setupColorscalePlot(colorScaleWidth);
 
 
@@ -1420,12 +1426,13 @@ namespace JLib.JChart
             Graphics g = box.initDraw();
 
             // Divides the inner height into nColorLevels - 1 steps and stacks one band per level
-            // from the bottom up; the top band starts at the inner top and extends ss above it.
-            // nColorLevels must be at least 2 and no larger than ccs.Length.
+            // from the inner bottom up, as getColorFromZVal maps z; the last band, the colour of
+            // the z maximum alone, lies in the top margin. nColorLevels must be at least 2 and no
+            // larger than ccs.Length.
             double ss = (double)(box.Height - box.marTop - box.marBot) / (double)(nColorLevels - 1);
             for (int i = 0; i < nColorLevels; i++)
             {
-                g.FillRectangle(new SolidBrush(ccs[i]), box.marLeft, (float)(box.Height - box.marBot - i * ss), box.Width - box.marLeft - box.marRight, (float)ss);
+                g.FillRectangle(new SolidBrush(ccs[i]), box.marLeft, (float)(box.Height - box.marBot - (i + 1) * ss), box.Width - box.marLeft - box.marRight, (float)ss);
             }
 
         }
@@ -1438,9 +1445,10 @@ namespace JLib.JChart
         private Bitmap postPlot()
         {
             box.Draw();
-            Graphics g = Graphics.FromImage(box.plot);
-            drawLegend(g);
-            Graphics.FromImage(plot).DrawImage(box.plot, box.Left, box.Top);
+            using (Graphics g = Graphics.FromImage(box.plot))
+                drawLegend(g);
+            using (Graphics g = Graphics.FromImage(plot))
+                g.DrawImage(box.plot, box.Left, box.Top);
             return plot;
         }
 

@@ -111,9 +111,8 @@ namespace JLib.JChart
             // Margins have to be settled before x2pc and y2pc are used for the background fill.
             checkMargins(g);
 
-            // FillRectangle takes a width and a height, but these last two arguments are the far
-            // corner coordinates.
-            g.FillRectangle(new SolidBrush(backgroundColor), x2pc(axes[xAxisIdx].min), y2pc(axes[yAxisIdx].max), x2pc(axes[xAxisIdx].max), y2pc(axes[yAxisIdx].min));
+            // FillRectangle takes a width and a height, the distance to the far corner.
+            g.FillRectangle(new SolidBrush(backgroundColor), x2pc(axes[xAxisIdx].min), y2pc(axes[yAxisIdx].max), x2pc(axes[xAxisIdx].max) - x2pc(axes[xAxisIdx].min), y2pc(axes[yAxisIdx].min) - y2pc(axes[yAxisIdx].max));
 
             return g;
         }
@@ -125,7 +124,7 @@ namespace JLib.JChart
 
             checkMargins(g);
 
-            g.FillRectangle(new SolidBrush(backgroundColor), x2pc(axes[xAxisIdx].min), y2pc(axes[yAxisIdx].max), x2pc(axes[xAxisIdx].max), y2pc(axes[yAxisIdx].min));
+            g.FillRectangle(new SolidBrush(backgroundColor), x2pc(axes[xAxisIdx].min), y2pc(axes[yAxisIdx].max), x2pc(axes[xAxisIdx].max) - x2pc(axes[xAxisIdx].min), y2pc(axes[yAxisIdx].min) - y2pc(axes[yAxisIdx].max));
 
             return g;
         }
@@ -271,6 +270,8 @@ namespace JLib.JChart
                                 }
                             }
                         }
+                        tickmarkBrush.Dispose();
+                        format.Dispose();
 
                     }
                 }
@@ -282,6 +283,7 @@ namespace JLib.JChart
                 Brush titleBrush = new SolidBrush(this.titleColor);
 
                 g.DrawString(title, titleFont, titleBrush, plot.Width / 2 - titleSize.Width / 2, titleOffset);
+                titleBrush.Dispose();
             }
 
             if (plotAspectRatio)
@@ -301,7 +303,12 @@ namespace JLib.JChart
 
                 // The note is centred in the left margin, level with the title.
                 g.DrawString(aspectRatio, axes[xAxisIdx].tickmarkFont, tickmarkBrush, marLeft/2, titleOffset, format);
+                tickmarkBrush.Dispose();
+                format.Dispose();
             }
+            marginBrush.Dispose();
+            p.Dispose();
+            g.Dispose();
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Text;
 using System.Data.Common;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Web.UI.WebControls;
 
 namespace JLib
@@ -113,6 +114,7 @@ namespace JLib
 			catch (Exception ex)
 			{
 				trans.Rollback();
+				this.closeConn();
 				throw ex;
 			}
 			this.closeConn();
@@ -216,7 +218,7 @@ namespace JLib
 			StringBuilder sb = new StringBuilder("{");
 			while (read.Read())
 			{
-				sb.Append(read.GetValue(0).ToString() + ":'" + read.GetValue(1).ToString() + "',");
+				sb.Append(read.GetValue(0).ToString() + ":" + prepField4JSStr(read.GetValue(1).ToString()) + ",");
 			}
 			read.Close();
 			this.closeConn();
@@ -246,7 +248,7 @@ namespace JLib
 					if (o != DBNull.Value)
 					{
 						if (fieldStr[i]) sb.Append(prepField4JSStr(o));
-						else sb.Append(o.ToString());
+						else sb.Append(Convert.ToString(o, CultureInfo.InvariantCulture));
 					}
 					else sb.Append("''");
 					sb.Append(",");
@@ -283,7 +285,7 @@ namespace JLib
 					if (o != DBNull.Value)
 					{
 						if (fieldStr[i]) names[i].Append(prepField4JSStr(o));
-						else names[i].Append(o.ToString());
+						else names[i].Append(Convert.ToString(o, CultureInfo.InvariantCulture));
 					}
 					names[i].Append(',');
 				}
@@ -292,7 +294,7 @@ namespace JLib
 			for (int i = 0; i < read.FieldCount; i++)
 			{
 				if (i > 0) sb.Append(", ");
-				if (names[i].Length > 0) names[i].Remove(names[i].Length-1, 1);
+				if (names[i][names[i].Length-1] == ',') names[i].Remove(names[i].Length-1, 1);
 				names[i].Append("]");
 				sb.Append(names[i]);
 			}
@@ -318,7 +320,7 @@ namespace JLib
 			this.openConn();
 			DbDataReader read = this.Comm.ExecuteReader(CommandBehavior.SingleResult);
 			string result = string.Empty;
-			if (read.Read() && read.FieldCount >= column)
+			if (read.Read() && read.FieldCount > column)
 			{
 				result = read.GetString(column);
 			}
@@ -363,6 +365,7 @@ namespace JLib
 				{
 					sb.Append(read.GetName(i) + colSep);
 				}
+				sb.Remove(sb.Length - colSep.Length, colSep.Length);
 				sb.Append(rowSep);
 			}
 			while (read.Read())
@@ -488,7 +491,7 @@ namespace JLib
 			{
 				return "'"+((DateTime)o).ToString(JWeb.dateformat)+"'";
 			}
-			return o.ToString();
+			return Convert.ToString(o, CultureInfo.InvariantCulture);
 		}
 
 		private string prepFields4SQLCSV(object[] o)

@@ -44,13 +44,14 @@ namespace fsViewer.Tests
         /// <summary>
         /// An .emb file; each item's value at step ts, index i is ts * 100 + i, unless values gives it.
         /// </summary>
-        public static string Emb(string name, int format, string[] items, int[] lengths, Func<int, int, int, float> values = null)
+        public static string Emb(string name, int format, string[] items, int[] lengths, Func<int, int, int, float> values = null, int nol = Nol)
         {
             string p = Path.Combine(Dir, name);
             using (var w = new BinaryWriter(System.IO.File.Create(p)))
             {
-                w.Write(format); w.Write(StartDT); w.Write(Dt); w.Write(Nt); w.Write(Nol); w.Write(0);
-                w.Write(6.0); w.Write(2.0);
+                w.Write(format); w.Write(StartDT); w.Write(Dt); w.Write(Nt); w.Write(nol); w.Write(0);
+                w.Write(6.0);
+                for (int l = 1; l < nol; l++) w.Write(2.0);
                 w.Write(9); w.Write(Noe);
                 foreach (double v in X) w.Write(v);
                 foreach (double v in Y) w.Write(v);
@@ -101,6 +102,14 @@ namespace fsViewer.Tests
                 new NetTopologySuite.Geometries.Coordinate(1, 1), new NetTopologySuite.Geometries.Coordinate(0, 0) }));
             NetTopologySuite.IO.Esri.Shapefile.WriteAllFeatures(new[] { new NetTopologySuite.Features.Feature(land, new NetTopologySuite.Features.AttributesTable { { "id", 1 } }) }, shp);
             return shp;
+        }
+
+        public static void InCulture(string name, Action act)
+        {
+            var old = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(name);
+            try { act(); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = old; }
         }
 
         public static string NcGen(string name, string cdl)

@@ -43,7 +43,10 @@ namespace fsViewer.Tests
             Assert.Equal("greypal", c.getpaletteName());
             Bitmap b = c.areaPlot(square(), new double[] { 0, 0, 0, 0, 10, 10, 10, 10 });
             // greypal runs from white to black: the low half is white, the high half black
-            Assert.True(Gui.Count(b, p => p.R == p.G && p.G == p.B && p.R < 80) > 5000);
+            int dark = Gui.Count(b, p => p.R == p.G && p.G == p.B && p.R < 80);
+            Assert.True(dark > 5000);
+            // a second plot on the same chart keeps its colour scale column
+            Assert.Equal(dark, Gui.Count(c.areaPlot(square(), new double[] { 0, 0, 0, 0, 10, 10, 10, 10 }), p => p.R == p.G && p.G == p.B && p.R < 80));
             Assert.InRange(c.zAxis.max, 10, 11);
         }
 
@@ -108,6 +111,16 @@ namespace fsViewer.Tests
                 BitConverter.GetBytes(Color.Lime.ToArgb()).CopyTo(fi._buffer, i);
             Bitmap b = c.areaPlotInterpolDraw(fi.getBitmap());
             Assert.True(Gui.Count(b, p => same(p, Color.Lime)) > r.Width * r.Height / 2);
+            Assert.Equal(Color.Lime.ToArgb(), fi.GetPixel(1, 1).ToArgb());
+            // a pixel set in a FastImage is the bitmap's, which keeps it when the buffer's memory
+            // is collected and used again
+            var px = new FastImage(2, 1);
+            px.SetPixel(1, 0, Color.Orange);
+            Bitmap pb = px.getBitmap();
+            px._buffer = null;
+            GC.Collect();
+            var fill = Enumerable.Range(0, 200000).Select(i => new byte[] { 9, 9, 9, 9, 9, 9, 9, 9 }).ToList();
+            Assert.Equal(Color.Orange.ToArgb(), pb.GetPixel(1, 0).ToArgb());
             Func<Color, bool> dark = p => p.R < 60 && p.G < 60 && p.B < 60;
             int before = Gui.Count(c.plot, dark);
             c.drawVelocityArrows(new double[] { 0.5, -0.5 }, new double[] { 0.2, 0.3 }, new double[] { 0.5, 1.5 }, new double[] { 0.5, 1.5 }, 100);

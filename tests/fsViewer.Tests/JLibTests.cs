@@ -96,10 +96,11 @@ namespace fsViewer.Tests
             Assert.Equal(new[] { new KeyValuePair<int, string>(1, "O'Hara"), new KeyValuePair<int, string>(2, "Bo") }, db.getKeyValuePairArray("SELECT id, name FROM t ORDER BY id"));
             Assert.Empty(db.getKeyValuePairArray("SELECT name, id FROM t"));
             Assert.Equal("Bo", db.getListItemArray("SELECT id, name FROM t ORDER BY id")[1].Text);
-            Assert.Equal("{1:'O'Hara',2:'Bo'}", db.getJSIDValueObj("SELECT id, name FROM t ORDER BY id"));
+            Assert.Equal("{1:'O\\'Hara',2:'Bo'}", db.getJSIDValueObj("SELECT id, name FROM t ORDER BY id"));
             Assert.Equal("[{\"id\":1,\"name\":'O\\'Hara'},{\"id\":2,\"name\":'Bo'}]", db.getJSArrayElemObj("SELECT id, name FROM t ORDER BY id"));
             Assert.Equal("{\"id\": [1,2], \"name\": ['O\\'Hara','Bo']}", db.getJSArray("SELECT id, name FROM t ORDER BY id"));
-            Assert.Equal("id;name;|1;O'Hara|2;-", db.getSeparatedString("SELECT id, CASE id WHEN 1 THEN name END FROM t ORDER BY id", ";", "|", "-", true).Replace("CASE id WHEN 1 THEN name END", "name"));
+            Assert.Equal("{\"id\": [], \"name\": []}", db.getJSArray("SELECT id, name FROM t WHERE id > 5"));
+            Assert.Equal("id;name|1;O'Hara|2;-", db.getSeparatedString("SELECT id, CASE id WHEN 1 THEN name END FROM t ORDER BY id", ";", "|", "-", true).Replace("CASE id WHEN 1 THEN name END", "name"));
             Assert.Equal("1,O'Hara\r\n2,Bo", db.getSeparatedString("SELECT id, name FROM t ORDER BY id"));
         }
 
@@ -117,6 +118,7 @@ namespace fsViewer.Tests
             Assert.Equal("INSERT INTO t(a,b,c,d) VALUES (1,'x''y',null,'2021-02-03 04:05:06')", db.createInsertSQL("t", new[] { "a", "b", "c", "d" }, new object[] { 1, "x'y", "null", t }));
             Assert.Equal("UPDATE t SET a=1,b='x'\nIF @@ROWCOUNT = 0\nBEGIN\n  INSERT INTO t(a,b) VALUES (1,'x')\nEND\n".Replace("SET a=1,b='x'", "SET a=1,b='x' WHERE a=1"),
                 db.createReplaceSQL("t", new[] { "a", "b" }, new object[] { 1, "x" }));
+            Fixtures.InCulture("de-DE", () => Assert.Equal("INSERT INTO t(a,b) VALUES (1.5,2.25)", db.createInsertSQL("t", new[] { "a", "b" }, new object[] { 1.5, 2.25m })));
         }
 
         [Fact]

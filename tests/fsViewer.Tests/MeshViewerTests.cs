@@ -92,9 +92,18 @@ namespace fsViewer.Tests
                 v.Key(Keys.Control | Keys.V);
                 Assert.Equal(16, m.noe);
                 Assert.Equal(13 + 13, m.non);
+                Assert.True(Gui.Get<bool>(v.F.editm, "hasChanges"));   // leaving saves the paste
                 v.Do("btnEditMesh_Cancel_Click", DialogResult.No);
                 m = v.Rf.mInfo.mesh2d;
                 Assert.Equal(9, m.non);
+                // P with the corners as outline: corner 0 counts as inside once more
+                v.Do("btnEditMesh_clearSel_Click");
+                foreach (int n in new[] { 0, 2, 8, 6 }) { Gui.Call(v.F.editm, "addNode", n); }
+                v.F.editm.keyDown(Keys.P, Keys.None);
+                v.Key(Keys.Delete);
+                Assert.Equal(2, m.non);     // 5 and 7 stay
+                v.Do("btnEditMesh_Cancel_Click", DialogResult.No);
+                m = v.Rf.mInfo.mesh2d;
                 v.Do("btnEditMesh_clearSel_Click");
                 // delete a node with its elements, then an element
                 v.Click(1, 1);
@@ -215,6 +224,42 @@ namespace fsViewer.Tests
                 Assert.Equal(8, m.non);
                 Assert.Equal(6, m.noe);
                 Assert.Equal(4.0, Enumerable.Range(0, 6).Sum(e => area(m, e)), 9);
+                // a second land square beside it, from nodes 8 to 11, with no options, where a
+                // decimal comma is the custom
+                foreach (var p in new[] { new[] { 2.5, 0 }, new[] { 3.5, 0 }, new[] { 3.5, 1.5 }, new[] { 2.5, 1.5 } })
+                    m.editAddNode(p[0], p[1]);
+                v.Ctl<ComboBox>("cmbEditMesh_mode").SelectedIndex = 0;
+                v.Ctl<ComboBox>("cmbEditMesh_mode").SelectedIndex = 4;
+                foreach (int n in new[] { 8, 9, 10, 11 }) { Gui.Call(v.F.editm, "addNode", n); }
+                v.Do("btnEditMeshTria_addLand_Click");
+                v.Ctl<TextBox>("txtEditMeshTriaOpt").Text = "";
+                Fixtures.InCulture("de-DE", () => v.Do("btnEditMeshTria_Click"));
+                Assert.Equal("", v.Bot.Trim());
+                Assert.Equal(12, m.non);
+                Assert.Equal(8, m.noe);
+                Assert.Equal(1.5, Enumerable.Range(6, 2).Sum(e => area(m, e)), 9);
+            }
+            // an element size grid lists each of its coordinates once
+            var j = new jigsawAPI { jigsawExe = AppDomain.CurrentDomain.BaseDirectory + "jigsaw64r.exe", workFldr = Path.Combine(Fixtures.Dir, "hfun"), elemSizeGridRes = 4 };
+            var ring = new[] { Tuple.Create(0.0, 0.0), Tuple.Create(2.0, 0.0), Tuple.Create(2.0, 1.0), Tuple.Create(0.0, 1.0) }.ToList();
+            Assert.Equal(0, j.runJigsaw(Path.Combine(Fixtures.Dir, "hfun.mesh"), ring, null, new double[,] { { 0, 0, 0.5 }, { 2, 1, 1 } }));
+            string[] hfun = File.ReadAllLines(Path.Combine(Fixtures.Dir, "hfun", "jigsawHFUN.msh"));
+            int c2 = Array.IndexOf(hfun, "COORD=2;2");
+            Assert.Equal(new[] { "0", "0.5", "VALUE=8;1" }, hfun.Skip(c2 + 1).Take(3));
+        }
+
+        [Fact]
+        public void StarLabelsReadOnlyTheAnglesGiven()
+        {
+            var img = new Bitmap(100, 100);
+            using (var g = Graphics.FromImage(img))
+            {
+                var o = new ppOverlay(img, g, new PointF(1, 1));
+                Point c = new Point(50, 50);
+                o.selectStar(c, new[] { new Point(90, 50), new Point(10, 90), new Point(10, 10) });
+                o.moveStar(c, new double[] { 30, 60 }, null);                                   // one angle short
+                o.moveStar(c, new double[] { 30, 60, 90 }, new double[] { 10, 20, 30, 40 });   // outer angles of two arms
+                Assert.Equal(3, o.selectStarArmCount);
             }
         }
 

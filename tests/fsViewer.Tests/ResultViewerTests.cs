@@ -60,6 +60,13 @@ namespace fsViewer.Tests
         [Fact]
         public void InfoDialogShowsTheHeaderAndElements()
         {
+            // the menu opens it before any file is
+            var main = Gui.Main();
+            bool shown = false;
+            Gui.WithModal<frmInfo>(() => Gui.Call(main, "infoToolStripMenuItem_Click", main, EventArgs.Empty), f => shown = true);
+            Assert.True(shown);
+            Gui.Close(main);
+            main.Dispose();
             var info = new frmInfo { cf = Fixtures.Result() };
             info.Show();
             Gui.Get<TextBox>(info, "txtElem").Text = "5,99";
@@ -129,6 +136,20 @@ namespace fsViewer.Tests
                 Gui.Answering(DialogResult.OK, () => Gui.Call(v.F, "frmMain_DragDrop", v.F, new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy)));
                 v.NoError();
                 Assert.Equal(new[] { "res.emb", "other.emb" }, v.F.sets.pp.JC.legendtext);
+                // a click outside the mesh
+                Gui.Answering(DialogResult.OK, () => v.Ctl<ComboBox>("cmbPlotType").SelectedItem = plotTypeEnum.areaplot);
+                v.Do("btnTSTool_Click");
+                v.Mouse("Down", v.Px(-5, -5));
+                v.NoError();
+            }
+            // three layers: from layer 0 of element 0 to element 7, whose first layer is 1
+            using (var v = new Viewer(Fixtures.Emb("three.emb", 1, new[] { "temp" }, new[] { 20 }, null, 3)))
+            {
+                v.Plot(plotTypeEnum.timeseriesplot);
+                v.Ctl<JCtrl.JDataNavigator>("jdnTPElem")._Index = 7;
+                Gui.Call(v.F, "jdnTPElem__indexChanged", 7);
+                v.Do("btnDumpAsCSV_Click");
+                Assert.Equal("18,118,218", v.Bot);
             }
         }
 
@@ -170,8 +191,10 @@ namespace fsViewer.Tests
             foreach (var kind in new[] { Tuple.Create(100, "hdrst_ph", plotTypeEnum.rstplot), Tuple.Create(101, "hddcp_ph", plotTypeEnum.dcpplot) })
             {
                 string f = Fixtures.Emb("faces" + kind.Item1 + ".emb", kind.Item1, new[] { "uf", kind.Item2 }, new[] { faceCells, Fixtures.Noe }, (i, ts, k) => i == 0 ? 0.5f : 6);
-                using (var v = new Viewer(f))
+                using (var v = new Viewer(Fixtures.Result()))
                 {
+                    Gui.Answering(DialogResult.OK, () => v.F.openFile(f));
+                    Assert.Equal(-1, v.F.sets.pp.getCellIdx(0, 0));   // no cells left from the results
                     Assert.Equal(kind.Item3, v.Ctl<ComboBox>("cmbPlotType").SelectedItem);
                     v.Ctl<JCtrl.JDataNavigator>("jdnPALayer")._Index = 1;
                     v.Do("doRefresh");

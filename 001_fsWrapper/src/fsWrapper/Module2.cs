@@ -185,8 +185,8 @@ namespace fsWrapper
         }
     }
     /// <summary>
-    /// Holds a native model-info pointer that nothing in this class sets or frees; Dispose releases
-    /// nothing.
+    /// Holds the native model-info pointer, which the constructor in fsModelInfoWrapper.cs sets;
+    /// Dispose releases nothing.
     /// </summary>
     public partial class fsModelInfoWrapper : IDisposable
     {

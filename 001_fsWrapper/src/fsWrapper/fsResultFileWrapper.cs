@@ -56,10 +56,11 @@ namespace fsWrapper
 
         bool is3D(int itemNo) { return RF.itemLen[itemNo] != RF.mi.mesh.noe; }
 
-        // index of the cell of element e in layer l (-1: its bottom cell), -1 below its bottom
+        // index of the cell of element e in layer l (-1: its bottom cell), -1 below its bottom;
+        // an element outside the mesh (e < 0) has none
         int cell(int itemNo, int e, int l, int[] bli)
         {
-            if (!is3D(itemNo)) return e;
+            if (!is3D(itemNo) || e < 0) return e;
             int b = RF.mi.ebli[e];
             if (l < 0) return bli[e];
             return l < b || l >= RF.mi.nol ? -1 : bli[e] + l - b;
