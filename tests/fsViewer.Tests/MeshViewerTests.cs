@@ -232,9 +232,7 @@ namespace fsViewer.Tests
                 v.Ctl<ComboBox>("cmbEditMesh_mode").SelectedIndex = 4;
                 foreach (int n in new[] { 8, 9, 10, 11 }) { Gui.Call(v.F.editm, "addNode", n); }
                 v.Do("btnEditMeshTria_addLand_Click");
-                v.Ctl<TextBox>("txtEditMeshTriaOpt").Text = "";
-                Fixtures.InCulture("de-DE", () => v.Do("btnEditMeshTria_Click"));
-                Assert.Equal("", v.Bot.Trim());
+                Fixtures.InCulture("de-DE", () => Assert.Equal("", v.F.editm.triangulate("")));
                 Assert.Equal(12, m.non);
                 Assert.Equal(8, m.noe);
                 Assert.Equal(1.5, Enumerable.Range(6, 2).Sum(e => area(m, e)), 9);
@@ -256,8 +254,10 @@ namespace fsViewer.Tests
             {
                 var o = new ppOverlay(img, g, new PointF(1, 1));
                 Point c = new Point(50, 50);
-                o.selectStar(c, new[] { new Point(90, 50), new Point(10, 90), new Point(10, 10) });
+                Point[] arms = { new Point(90, 50), new Point(10, 90), new Point(10, 10) };
+                o.selectStar(c, arms, 1);
                 o.moveStar(c, new double[] { 30, 60 }, null);                                   // one angle short
+                o.selectStar(c, arms, 0);
                 o.moveStar(c, new double[] { 30, 60, 90 }, new double[] { 10, 20, 30, 40 });   // outer angles of two arms
                 Assert.Equal(3, o.selectStarArmCount);
             }
