@@ -888,8 +888,8 @@ namespace JLib.JChart
 
             if (colorScaleWidth < 0)
             {
-                Graphics gt = Graphics.FromImage(box.plot);
-                colorScaleWidth = zAxis.maxLabelWidth(gt) + 40;
+                using (Graphics gt = Graphics.FromImage(box.plot))
+                    colorScaleWidth = zAxis.maxLabelWidth(gt) + 40;
             }
 
             // Splits the current plot into the main area and a right-hand column for the colour
