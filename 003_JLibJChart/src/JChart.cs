@@ -241,9 +241,10 @@ namespace JLib.JChart
 
             int top = boxLst[m_curPlotIdx][0].Top;
             int left = boxLst[m_curPlotIdx][0].Left;
-            // Only an unsplit plot cell can be split; calling this twice on the same cell throws.
+            // Only an unsplit plot cell is split; a cell split by an earlier plot keeps its colour
+            // scale column.
             if (boxLst[m_curPlotIdx].Count != 1)
-                throw new NotImplementedException("setupColorscalePlot");
+                return;
 
             int width = boxLst[m_curPlotIdx][0].Width;
             int height = boxLst[m_curPlotIdx][0].Height;
@@ -734,8 +735,7 @@ namespace JLib.JChart
                     colorScaleWidth = zAxis.maxLabelWidth(gt) + 40;
             }
 
-            // A cell split by an earlier plot keeps its colour scale column.
-            if (colorScaleWidth > 0 && boxLst[m_curPlotIdx].Count == 1)
+            if (colorScaleWidth > 0)
                 setupColorscalePlot(colorScaleWidth);
 
 
@@ -893,10 +893,8 @@ namespace JLib.JChart
             }
 
             // Splits the current plot into the main area and a right-hand column for the colour
-            // scale before initDraw, so the main box below is the narrower one; a cell split by
-            // an earlier plot keeps its column.
-            if (boxLst[m_curPlotIdx].Count == 1)
-                setupColorscalePlot(colorScaleWidth);
+            // scale before initDraw, so the main box below is the narrower one.
+            setupColorscalePlot(colorScaleWidth);
             //Set main plotting area
             box.axes[0] = xAxis;
             box.axes[1] = yAxis;
@@ -1037,8 +1035,7 @@ namespace JLib.JChart
                     colorScaleWidth = zAxis.maxLabelWidth(gt) + 40;
             }
 
-            // A cell split by an earlier plot keeps its colour scale column.
-            if (colorScaleWidth > 0 && boxLst[m_curPlotIdx].Count == 1)
+            if (colorScaleWidth > 0)
                 setupColorscalePlot(colorScaleWidth);
 
 

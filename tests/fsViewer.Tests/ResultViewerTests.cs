@@ -137,7 +137,7 @@ namespace fsViewer.Tests
                 v.NoError();
                 Assert.Equal(new[] { "res.emb", "other.emb" }, v.F.sets.pp.JC.legendtext);
                 // a click outside the mesh
-                Gui.Answering(DialogResult.OK, () => v.Ctl<ComboBox>("cmbPlotType").SelectedItem = plotTypeEnum.areaplot);
+                v.Plot(plotTypeEnum.areaplot);
                 v.Do("btnTSTool_Click");
                 v.Mouse("Down", v.Px(-5, -5));
                 v.NoError();
