@@ -255,7 +255,7 @@ namespace fsWrapper
                 // object that delete then releases.
                 NativeMethods.DestroyResultFile(resultFile);
                 // The size passed must match the native allocation size of the result file object.
-                NativeMethods.delete((void*)resultFile, 12024ul);
+                NativeMethods.delete(resultFile, 12024ul);
                 this.rf = null;
             }
             GC.KeepAlive(this);
@@ -337,7 +337,7 @@ namespace std
             // A null destination is ignored without error; the source is passed on unchecked.
             if (destination != null)
             {
-                NativeMethods.__ExceptionPtrCopy((void*)destination, (void*)source);
+                NativeMethods.__ExceptionPtrCopy(destination, source);
             }
         }
 
@@ -345,7 +345,7 @@ namespace std
         [SpecialName]
         public unsafe static void Release(exception_ptr* target)
         {
-            NativeMethods.__ExceptionPtrDestroy((void*)target);
+            NativeMethods.__ExceptionPtrDestroy(target);
         }
     }
 }
@@ -374,7 +374,7 @@ namespace std
 {
     [StructLayout(LayoutKind.Sequential, Size = 24)]
     [NativeCppClass]
-    internal struct  CopyableBuffer
+    internal struct CopyableBuffer
     {
         private long empty;
 
@@ -454,7 +454,7 @@ namespace CppModuleRuntime
             // Null exceptions become empty strings so string.Format never receives null parts.
             string inner = this.InnerException != null ? this.InnerException.ToString() : string.Empty;
             string nested = this.NestedException != null ? this.NestedException.ToString() : string.Empty;
-            string text = string.Format(formatString, base.GetType(), base.Message ?? string.Empty, inner ?? string.Empty, nested ?? string.Empty);
+            string text = string.Format(formatString, GetType(), Message ?? string.Empty, inner, nested);
             GC.KeepAlive(this);
             return text;
         }
@@ -498,13 +498,13 @@ namespace CppModuleRuntime
         [SecuritySafeCritical]
         internal void AddHandler(EventHandler handler)
         {
-            bool flag = false;
-            // Constrained region, with the lock taken through the ref flag, means the finally
+            bool lockTaken = false;
+            // Constrained region, with Monitor.Enter setting lockTaken, means the finally
             // block releases the lock only when it was actually acquired.
             RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
-                Monitor.Enter(ModuleUninitializer.@lock, ref flag);
+                Monitor.Enter(ModuleUninitializer.@lock, ref lockTaken);
                 // The handler is prepared ahead of time so running it at unload does not need JIT
                 // compilation.
                 RuntimeHelpers.PrepareDelegate(handler);
@@ -512,7 +512,7 @@ namespace CppModuleRuntime
             }
             finally
             {
-                if (flag)
+                if (lockTaken)
                 {
                     Monitor.Exit(ModuleUninitializer.@lock);
                 }
@@ -541,13 +541,13 @@ namespace CppModuleRuntime
         [PrePrepareMethod]
         private void SingletonDomainUnload(object source, EventArgs arguments)
         {
-            bool flag = false;
+            bool lockTaken = false;
             RuntimeHelpers.PrepareConstrainedRegions();
             try
             {
                 // The same lock as AddHandler, so no handler can be pushed while the stack is
                 // being walked.
-                Monitor.Enter(ModuleUninitializer.@lock, ref flag);
+                Monitor.Enter(ModuleUninitializer.@lock, ref lockTaken);
                 IEnumerator enumerator = base.GetEnumerator();
                 try
                 {
@@ -569,7 +569,7 @@ namespace CppModuleRuntime
             }
             finally
             {
-                if (flag)
+                if (lockTaken)
                 {
                     Monitor.Exit(ModuleUninitializer.@lock);
                 }
@@ -595,7 +595,7 @@ namespace vc.cppcli.attributes.j
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
     internal class CppInlineNamespaceAttribute : Attribute
     {
-        public CppInlineNamespaceAttribute(string A_0) : base()
+        public CppInlineNamespaceAttribute(string name)
         {
         }
     }
@@ -606,7 +606,7 @@ namespace vc.cppcli.attributes.k
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
     internal class CppInlineNamespaceAttribute : Attribute
     {
-        public CppInlineNamespaceAttribute(string A_0)
+        public CppInlineNamespaceAttribute(string name)
         {
         }
     }
@@ -617,7 +617,7 @@ namespace vc.cppcli.attributes.g
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
     internal class CppInlineNamespaceAttribute : Attribute
     {
-        public CppInlineNamespaceAttribute(string A_0)
+        public CppInlineNamespaceAttribute(string name)
         {
         }
     }
@@ -628,7 +628,7 @@ namespace vc.cppcli.attributes.m
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
     internal class CppInlineNamespaceAttribute : Attribute
     {
-        public CppInlineNamespaceAttribute(string A_0)
+        public CppInlineNamespaceAttribute(string name)
         {
         }
     }
@@ -639,7 +639,7 @@ namespace vc.cppcli.attributes.o
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
     internal class CppInlineNamespaceAttribute : Attribute
     {
-        public CppInlineNamespaceAttribute(string A_0)
+        public CppInlineNamespaceAttribute(string name)
         {
         }
     }
@@ -650,7 +650,7 @@ namespace vc.cppcli.attributes.q
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
     internal class CppInlineNamespaceAttribute : Attribute
     {
-        public CppInlineNamespaceAttribute(string A_0)
+        public CppInlineNamespaceAttribute(string name)
         {
         }
     }
@@ -661,7 +661,7 @@ namespace vc.cppcli.attributes.i
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
     internal class CppInlineNamespaceAttribute : Attribute
     {
-        public CppInlineNamespaceAttribute(string A_0) : base()
+        public CppInlineNamespaceAttribute(string name)
         {
         }
     }
