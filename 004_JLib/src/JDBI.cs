@@ -59,18 +59,16 @@ namespace JLib
 		
 		public string testConn()
 		{
-			string result;
 			try
 			{
 				this.openConn();
 				this.closeConn();
-				result = string.Empty;
+				return string.Empty;
 			}
 			catch (Exception ex)
 			{
 				return ex.ToString();
 			}
-			return result;
 		}
 		private void openConn()
 		{
@@ -122,11 +120,9 @@ namespace JLib
 		}
 		public DbDataReader getReader(string SQL)
 		{
-			DbDataReader result;
 			this.Comm.CommandText = SQL;
 			this.openConn();
-			result = this.Comm.ExecuteReader(CommandBehavior.SingleResult);
-			return result;
+			return this.Comm.ExecuteReader(CommandBehavior.SingleResult);
 		}
 		public void closeReader(DbDataReader myReader)
 		{
@@ -532,15 +528,14 @@ namespace JLib
 			this.Comm = new SqlCommand();
 			this.Comm.Connection = this.Conn;
 		}
-		public new DataTable getDataTable(string SQL)
+		public DataTable getDataTable(string SQL)
 		{
-			SqlDataAdapter sqlDA = new SqlDataAdapter();
-			return this.getDataTable(SQL, sqlDA);
+			return this.getDataTable(SQL, new SqlDataAdapter());
 		}
 
 		public new SqlDataReader getReader(string SQL)
 		{
-			return (SqlDataReader)(object)base.getReader(SQL);
+			return (SqlDataReader)base.getReader(SQL);
 		}
 	}
 }
