@@ -153,10 +153,9 @@ namespace JLib.JChart
         {
             // Compares by array reference, so only palettes set from the built-in table are named;
             // a copied or custom array returns an empty string.
-            var k = (object)pal;
-            for (int i = 0; i < palettes.Count(); i++)
+            for (int i = 0; i < palettes.Length; i++)
             {
-                if (k.Equals(palettes[i]))
+                if (pal == palettes[i])
                     return paletteNames[i];
             }
 
@@ -911,7 +910,7 @@ namespace JLib.JChart
             double yLen = (yAxis.max - yAxis.min) / n;
 
 
-            int[] arg0 = new int[box.Width * box.Height];
+            int[] pixels = new int[box.Width * box.Height];
 
 
 
@@ -970,11 +969,11 @@ namespace JLib.JChart
                         double zVal = global::alglib.spline2d.spline2dcalc(s, xPoint, j * yLen + yAxis.min);
                         // The buffer is row-major with box.Width ints per row, matching the
                         // Format32bppArgb layout the bits are locked with below.
-                        arg0[(n - 1 - j + box.marTop) * box.Width + i + box.marLeft] = getColorFromZVal(zVal).ToArgb();
+                        pixels[(n - 1 - j + box.marTop) * box.Width + i + box.marLeft] = getColorFromZVal(zVal).ToArgb();
 
                     }
                     else
-                        arg0[(n - 1 - j + box.marTop) * box.Width + i + box.marLeft] = c0;
+                        pixels[(n - 1 - j + box.marTop) * box.Width + i + box.marLeft] = c0;
 
 
                 }
@@ -989,7 +988,7 @@ namespace JLib.JChart
                 System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 
             // Copy the RGB values back to the bitmap
-            Marshal.Copy(arg0, 0, bmpData.Scan0, arg0.Length);
+            Marshal.Copy(pixels, 0, bmpData.Scan0, pixels.Length);
 
             // Unlock the bits.
             box.plot.UnlockBits(bmpData);
@@ -1426,7 +1425,7 @@ namespace JLib.JChart
             // from the inner bottom up, as getColorFromZVal maps z; the last band, the colour of
             // the z maximum alone, lies in the top margin. nColorLevels must be at least 2 and no
             // larger than ccs.Length.
-            double ss = (double)(box.Height - box.marTop - box.marBot) / (double)(nColorLevels - 1);
+            double ss = (double)(box.Height - box.marTop - box.marBot) / (nColorLevels - 1);
             for (int i = 0; i < nColorLevels; i++)
             {
                 g.FillRectangle(new SolidBrush(ccs[i]), box.marLeft, (float)(box.Height - box.marBot - (i + 1) * ss), box.Width - box.marLeft - box.marRight, (float)ss);
@@ -1476,10 +1475,10 @@ namespace JLib.JChart
                 // p1 and p2 are the sample positions of the two stops on the 0..n scale; with 5
                 // stops and n 50 they are 25 and 37.5 for stop 2, so i 30 gives k2 = 0.4 and the
                 // colour is 60 percent stop 2 and 40 percent stop 3.
-                double p1 = ((double)c1ix) / (double)(pal.Length - 1) * n;
-                double p2 = ((double)(c1ix + 1.0)) / (pal.Length - 1) * n;
+                double p1 = (double)c1ix / (pal.Length - 1) * n;
+                double p2 = (c1ix + 1.0) / (pal.Length - 1) * n;
 
-                double k2 = ((double)i - p1) / (p2 - p1);
+                double k2 = (i - p1) / (p2 - p1);
                 double k1 = 1 - k2;
 
                 // Alpha is (100 - percentTransparency) * 255 / 100 in integer arithmetic, so 0

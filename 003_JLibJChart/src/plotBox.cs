@@ -66,7 +66,7 @@ namespace JLib.JChart
 
         public Rectangle RectInner
         {
-            get { return new Rectangle(m_Left + marLeft, m_Top + marTop, plot.Width - marLeft - marRight, plot.Height - marTop - marBot); ; }
+            get { return new Rectangle(m_Left + marLeft, m_Top + marTop, plot.Width - marLeft - marRight, plot.Height - marTop - marBot); }
         }
 
         public Size Size
