@@ -102,8 +102,6 @@ namespace fsViewer
             // the visible extent keeps its size. Both conversions use the old limits, so they have
             // to run before plotLL and plotUR change.
             PointF P = pixelCoor2GraphCoor(P1.X, P1.Y), PP = pixelCoor2GraphCoor(P2.X, P2.Y);
-            // P0 is computed but not used by the shift below.
-            PointF P0 = pixelCoor2GraphCoor(P1.X - P2.X, P1.Y - P2.Y);
             plotLL.X += (P.X - PP.X);
             plotLL.Y += (P.Y - PP.Y);
             plotUR.X += (P.X - PP.X);
@@ -514,7 +512,7 @@ namespace fsViewer
                 startIdx = (int)Math.Ceiling((rf.strDT2LongDT(startDT) - rf.mInfo.startDT) / rf.mInfo.dt);
                 if ((startIdx < 0) || (startIdx > rf.mInfo.nt - 1)) startIdx = 0;
                 endIdx = (int)Math.Floor((rf.strDT2LongDT(endDT) - rf.mInfo.startDT) / rf.mInfo.dt);
-                if ((endIdx > rf.mInfo.nt - 1) || (endIdx < 0)) endIdx = (int)(rf.mInfo.nt - 1);
+                if ((endIdx > rf.mInfo.nt - 1) || (endIdx < 0)) endIdx = rf.mInfo.nt - 1;
                 dt = rf.readTimeSeries(itemNo, elemNo, layerNo, startIdx, endIdx);
             }
             else

@@ -190,7 +190,7 @@ namespace fsViewer
                         if (r.readHeader() >= 0)
                         {
                             fsMesh2DWrapper nMesh = r.mInfo.mesh2d;
-                            List<int> nodeMapToByte = new List<int>();
+                            List<int> nodeMap = new List<int>();
                             double epsilon = 0.000001;
                             // Builds a map from each leading node of the new mesh to the matching
                             // node anywhere in the current mesh, compared by coordinates within
@@ -216,12 +216,12 @@ namespace fsViewer
                                 if (k < 0)
                                     break;
                                 else
-                                    nodeMapToByte.Add(k);
+                                    nodeMap.Add(k);
                             }
                             // nn is the length of that matched run, so the new nodes are all
                             // new-mesh nodes from index nn on. For example, with non = 50 and nn =
                             // 12, al = 38 nodes get copied.
-                            int nn = nodeMapToByte.Count;
+                            int nn = nodeMap.Count;
                             int al = nMesh.non - nn;
                             double[] n1 = new double[al];
                             double[] n2 = new double[al];
@@ -246,7 +246,7 @@ namespace fsViewer
                                     // 200 and nn = 12, index 15 becomes 203.
                                     for (int j2 = 0; j2 < nMesh.nonpe[i]; j2++)
                                         if (nMesh.en[nMesh.eni[i] + j2] < nn)
-                                            e1[nMesh.eni[i] + j2] = nodeMapToByte[nMesh.en[nMesh.eni[i] + j2]];
+                                            e1[nMesh.eni[i] + j2] = nodeMap[nMesh.en[nMesh.eni[i] + j2]];
                                         else
                                             e1[nMesh.eni[i] + j2] = mesh.non + nMesh.en[nMesh.eni[i] + j2] - nn;
                                 }

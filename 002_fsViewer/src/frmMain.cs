@@ -60,7 +60,7 @@ namespace fsViewer{
             get{ return fileopen ? rf.filename : ""; }
         }
 
-        private void Form1_Load(object sender, EventArgs e){
+        private void frmMain_Load(object sender, EventArgs e){
             var toolTip = new ToolTip();
             toolTip.SetToolTip(btnEditMeshTria,"Triangles are my favorite shape\r\n"+
                                                       "Three points where two lines meet.\r\n"+
@@ -392,14 +392,11 @@ namespace fsViewer{
             zoomHist.Add(new KeyValuePair<PointF, PointF>(sets.pp.plotLL,sets.pp.plotUR));
         }
         private string fileSum(){
-            string msg;
             var sb = new StringBuilder();
             sb.Append("startDT = " + rf.longDT2StrDT(rf.mInfo.startDT) + "\r\n");
             sb.Append("dt = " + rf.mInfo.dt.ToString() + "\r\n");
             sb.Append(((rf.mInfo.mesh2d.isOrthogonal) ? "O" : "Not o") + "rthogonal");
-            msg = sb.ToString();
-
-            return msg;
+            return sb.ToString();
         }
 
         private void settingsToolStripMenuItem_Click(object sender, EventArgs e){

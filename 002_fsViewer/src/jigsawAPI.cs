@@ -236,7 +236,7 @@ namespace fsViewer
             // Must run first: it creates workFldr, adds the trailing separator and sets all file
             // names used below.
             setFN();
-            char tabSep = ';';
+            char sep = ';';
             StringBuilder sbPoints = new StringBuilder();
             StringBuilder sbEdge2 = new StringBuilder();
             int pcount = bndCoor.Count;
@@ -265,9 +265,9 @@ namespace fsViewer
                 {
                     ymin = bndCoor[i].Item2;
                 }
-                point2sb(bndCoor[i], ref sbPoints, tabSep);
+                point2sb(bndCoor[i], ref sbPoints, sep);
                 // The last boundary point links back to index 0, closing the ring.
-                edge2sb(i, (i == (pcount - 1)) ? 0 : i + 1, ref sbEdge2, tabSep);
+                edge2sb(i, (i == (pcount - 1)) ? 0 : i + 1, ref sbEdge2, sep);
             }
 
             if (islandCoor != null)     //add islands
@@ -277,10 +277,10 @@ namespace fsViewer
                     int icnt = islandCoor[isl].Count;
                     for (int p = 0; p < icnt; p++)
                     {
-                        point2sb(islandCoor[isl][p], ref sbPoints, tabSep);
+                        point2sb(islandCoor[isl][p], ref sbPoints, sep);
                         // Island points are numbered after everything written so far, and the last
                         // one links back to the island's first point at index pcount.
-                        edge2sb(pcount + p, (p == (icnt - 1)) ? pcount : pcount + p + 1, ref sbEdge2, tabSep);
+                        edge2sb(pcount + p, (p == (icnt - 1)) ? pcount : pcount + p + 1, ref sbEdge2, sep);
                     }
                     pcount += icnt;
                 }
